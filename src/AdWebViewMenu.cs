@@ -76,7 +76,7 @@ public class AdWebViewMenu : MonoBehaviour {
 					AM.AdShowBigBanner();
 					// Declining stores "NoReviw", which lets later hint requests skip the popup.
 					PlayerPrefs.SetString("AnswerReview", "NoReviw");
-					GameObject.Find("BtnManager").SendMessage("MenuUnDisp");
+					GameObject.Find("BtnManager").SendMessage("MenuOff");
 				}
 				if(HitObjName == "pop3_btn_2"){ Review(); hint_review_pop_view_flg = false; }
 				if(HitObjName == "pop3_btn_3"){
@@ -189,7 +189,7 @@ public class AdWebViewMenu : MonoBehaviour {
 	{
 		// Opening the review page is taken as the review being posted; nothing confirms it.
 		PlayerPrefs.SetString("AnswerReview", "ReviewOK");
-		GameObject.Find("BtnManager").SendMessage("MenuUnDisp");
+		GameObject.Find("BtnManager").SendMessage("MenuOff");
 		hint_review_pop_base.transform.position = new Vector3(hint_review_pop_BasePos.x, hint_review_pop_BasePos.y, hint_review_pop_BasePos.z);
 		Application.OpenURL(PlayerPrefs.GetString("reviewurl"));
 	}

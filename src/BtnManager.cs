@@ -214,6 +214,14 @@ public class BtnManager : MonoBehaviour {
         		RaycastHit hit;
         		if (Physics.Raycast(ray,out hit,Mathf.Infinity))
 				{
+					// The item check below reads what follows "Item" as a number, so the item
+					// close button is handled first and ends the tap.
+					if(hit.transform.name == "ItemUpscreenCloseBtn")
+					{
+						ItemBackBtnOnMouseDown(ItemBackBtnStr);
+						Manager.SendMessage("ItemBackBtnAction",SendMessageOptions.DontRequireReceiver);
+						return;
+					}
 					// Any tapped object whose name matches a child of Gimmic opens that close-up.
 					for(int ii=0;ii<child_num;ii++)
 					{
@@ -238,6 +246,31 @@ public class BtnManager : MonoBehaviour {
 					if(hit.transform.name == "BtnRight")
 					{
 						RightMove();
+					}
+					if(hit.transform.name == "BtnLeft")
+					{
+						LeftMove();
+					}
+					if(hit.transform.name == "BtnReturn")
+					{
+						DownMove();
+					}
+					if(hit.transform.name == "UpscreenCloseBtn")
+					{
+						BackBtnOnMouseDown(BackBtnStr);
+						Manager.SendMessage("BackBtnAction");
+					}
+					if(hit.transform.name == "BtnTap")
+					{
+						Manager.SendMessage("SerifuChange");
+					}
+					for(int k = 1; k <= UseItemSprite.Length; k++)
+					{
+						if(hit.transform.name == "UseItem" + k.ToString())
+						{
+							UseItemFrame(k);
+							Manager.SendMessage("UseItem",UseItemSprite[k - 1].GetCurrentSpriteDef().name);
+						}
 					}
 					if(hit.transform.name == "BtnMenu")
 					{

@@ -136,6 +136,7 @@ public class ManagerSt1 : MonoBehaviour
         }
         if (GimmicName == "Item1")
         {
+            BM.BackBtnOnMouseDown("BagSSOpen");
             BM.ItemUpScreen("st1_manjyu_front");
         }
     }

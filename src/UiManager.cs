@@ -26,6 +26,7 @@ public class UiManager : MonoBehaviour {
     ResultManager RM;
     TitleManager TM;
     public MoviePopUp MPU;
+    public StageManager SM;
     public string email = "None";
 
     void Awake(){
@@ -163,6 +164,12 @@ public class UiManager : MonoBehaviour {
 					case "btn_start":
          				AudioController.Play("UI_btn系");
 						GoOpening();
+						break;
+					case "Clear":
+         				AudioController.Play("UI_btn系");
+						SM.SendMessage("StageSave");
+						JointObj.SetActive(true);
+						JointStageObj.SetActive(true);
 						break;
 					case "btn_next":
          				AudioController.Play("UI_btn系");
@@ -323,6 +330,7 @@ public class UiManager : MonoBehaviour {
             default:
                 JointObj.SetActive(false);
                 JointStageObj.SetActive(false);
+                TweetPopUp.SetActive(false);
                 break;
         }
 		    }

@@ -1,0 +1,30 @@
+// The tests play through the Player's Play class, as a player types commands.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class Helpers
+{
+	// A PlayerPrefs file holding these int keys, for a scene to start from.
+	public static string Prefs(params (string key, int value)[] keys)
+	{
+		string file = Path.GetTempFileName();
+		PlayerPrefs.File = file;
+		foreach (var k in keys) PlayerPrefs.SetInt(k.key, k.value);
+		return file;
+	}
+
+	// Plays the commands, one a line; each must be carried out.
+	public static Play Run(this Play play, string commands)
+	{
+		foreach (string line in commands.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+			Assert.True(play.Do(line), "could not: " + line);
+		return play;
+	}
+
+	public static GameObject Obj(string name) { return Stage.Find(name); }
+	public static string SpriteOf(string name) { return Obj(name).GetComponent<tk2dSprite>().GetCurrentSpriteDef().name; }
+}
