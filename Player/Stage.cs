@@ -122,6 +122,7 @@ public class Stage
 		CM.SerifuJinanNormalObj = Make.Widget("SerifuJinanNormal", frame, -260, 0, -1, false);
 		CM.SerifuJinanTroubleObj = Make.Widget("SerifuJinanTrouble", frame, -260, 0, -1, false);
 		CM.SerifuJinanSupriseObj = Make.Widget("SerifuJinanSuprise", frame, -260, 0, -1, false);
+		CM.SerifuJinanNormalObj.enabled = CM.SerifuJinanTroubleObj.enabled = CM.SerifuJinanSupriseObj.enabled = false;
 		CM.ItemSpriteName = new string[0];
 		CM.ItemSerifu = new string[0];
 		ManagerObj = Make.Obj("Manager", null, 0, 0, 0);

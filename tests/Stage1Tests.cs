@@ -30,6 +30,10 @@ public class Stage1Tests
 		Assert.True(Helpers.Obj("Joint").activeSelf);
 		play.Run("tap btn_next");
 		Assert.Equal("st2", Application.loadedLevelName);
+		// Stage 1's StageManager is kept across the load; stage 2's own one saves and moves on.
+		play.Run("tap Item1\ntap ItemUpscreenCloseBtn\ntap UseItem1\ntap BtnRight\ntap KeyHole\ntap UpscreenCloseBtn\ntap DoorOpen\ntap Clear\ntap btn_next");
+		Assert.Equal(2, PlayerPrefs.GetInt("StageNo"));
+		Assert.Equal("st3", Application.loadedLevelName);
 	}
 
 	[Fact]
