@@ -657,6 +657,7 @@ public class BtnManager : MonoBehaviour {
 			{
 				if(ItemUseFocus[i].GetCurrentSpriteDef().name == "UI_item_box_normal"  &&  UseItemSprite[i].renderer.enabled == true)
 				{
+					UseItemSprite[i].collider.enabled = true;
 					ItemPush[i] = false;
 					ItemUp[i] = false;
 				}
