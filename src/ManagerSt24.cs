@@ -157,7 +157,7 @@ public class ManagerSt24 : MonoBehaviour {
 			BM.ItemUpScreen("key");
 		}
 		if ( GimmicName == "Item1" ) {
-			Item2Obj.SetActive(false);
+			MemoSSObj.SetActive(false);
 			BM.ItemUpScreen("st24_memo_ss");
 		}
 		if ( GimmicName == "Keys" ) {
