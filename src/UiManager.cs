@@ -126,8 +126,9 @@ public class UiManager : MonoBehaviour {
 					case "HintCloseBtn":
          				AudioController.Stop("タップ・閉じるbtn");
 						HintView(false);//ヒント閉じる
-						// The banner comes back only when none of pop1, pop2 or pop3 is active.
-						if(GameObject.Find("pop1").activeSelf || GameObject.Find("pop2").activeSelf || GameObject.Find("pop3").activeSelf){return;}
+						// The banner comes back only when none of pop1, pop2 or pop3 is active
+						// (Find returns only active objects).
+						if(GameObject.Find("pop1") || GameObject.Find("pop2") || GameObject.Find("pop3")){return;}
 						AdShow("BigBanner");//広告表示する
 						break;
 						
