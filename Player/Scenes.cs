@@ -1,6 +1,5 @@
 // The scenes the scripts load, built with the objects their scripts find and the fields they need.
 // Every sprite is a blank placeholder: there is no art, only names.
-using System;
 using UnityEngine;
 
 public static class Scenes
@@ -27,17 +26,33 @@ public static class Scenes
 		Make.Script<AdManager>("Ad");
 		Make.Script<UICamera>("Camera");
 		TitleManager tm = Make.Script<TitleManager>("TitleManager");
-		tm.LoadXml = Make.Obj("LoadXml", null, 0, 0, 0);
+		tm.LoadXml = Make.Script<LoadXml>("LoadXml").gameObject;
 		tm.AdView = Make.Script<ActAdView>("AdView").gameObject;
 		tm.AdWindowBg = Make.Sprite("AdWindowBg", null, 2000, 0, -300, "ad_window_bg", false).gameObject;
 		TitleEfect te = Make.Script<TitleEfect>("TitleEfect");
 		te.ManSprite = new[] { Make.Sprite("title_man1", null, 160, 640, 1, null, false), Make.Sprite("title_man2", null, 320, 640, 1, null, false), Make.Sprite("title_man3", null, 480, 640, 1, null, false) };
 		te.EffectFlg = new bool[3];
+		Make.Sprite("title_logo", null, 320, 820, 1, null, false).gameObject.AddComponent<DestroyMyself>().TE = te;
 		Make.Sprite("title_bg", null, 320, 480, 10, null, false, 640, 960);
-		foreach (string b in new[] { "btn_start", "btn_medal", "btn_twitter", "btn_line" })
-			Make.Widget(b, null, 140 + 120 * Array.IndexOf(new[] { "btn_start", "btn_medal", "btn_twitter", "btn_line" }, b), 300, 0);
-		Make.Widget("MoreApp", null, 320, 180, 0);
-		Make.Script<UiManager>("UiManager");
+		string[] row = { "btn_start", "btn_medal", "btn_twitter", "btn_line", "Review", "Report", "btn_picture" };
+		for (int i = 0; i < row.Length; i++) Make.Widget(row[i], null, 140 + 120 * (i % 4), 300 - 100 * (i / 4), 0);
+		GameObject.Find("Review").tag = GameObject.Find("Report").tag = "review";
+		Make.Widget("MoreApp", null, 320, 100, 0);
+
+		// The picture popup: three cards, each opening its picture; a picture closes by PictureBack.
+		MoviePopUp mpu = Make.Script<MoviePopUp>("MoviePopUp");
+		mpu.PopUpObj = Make.Widget("MoviePopUpBg", null, 320, 480, -10, true, 640, 960).gameObject;
+		mpu.PictureUpObj = new GameObject[3];
+		for (int i = 0; i < 3; i++)
+		{
+			Make.Widget("Card" + (i + 1), mpu.PopUpObj, -160 + 160 * i, 0, -1, true, 120, 160);
+			mpu.PictureUpObj[i] = Make.Sprite("PictureUp" + (i + 1), mpu.PopUpObj, 0, 0, -2, "picture_" + (i + 1), true, 640, 960).gameObject;
+			Make.Widget("PictureBack", mpu.PictureUpObj[i], 260, 400, -1);
+			mpu.PictureUpObj[i].SetActive(false);
+		}
+		Make.Widget("MoviePopUpCloseBtn", mpu.PopUpObj, 260, 400, -1);
+		mpu.PopUpObj.SetActive(false);
+		Make.Script<UiManager>("UiManager").MPU = mpu;
 	}
 
 	static void StageSelectScene()
@@ -62,7 +77,14 @@ public static class Scenes
 		}
 		ss.DirBtn = new[] { Make.Widget("btn_right", null, 600, 480, -1).gameObject, Make.Widget("btn_left", null, 40, 480, -1).gameObject };
 		ss.DirBtn[1].SetActive(false);
-		Make.Widget("btn_home", null, 320, 880, -1);
+		// The bars ToolBarManager places: the footer banner at the bottom, the bottom bar above it,
+		// the top bar at the top.
+		Make.Sprite("FooterBannerBase", null, 320, 50, 0, "footer_banner_base", false, 640, 100);
+		GameObject bottom = Make.Obj("BottomToolbar", null, 320, 100, -1);
+		Make.Widget("btn_twitter", bottom, -80, 40, 0);
+		Make.Widget("btn_line", bottom, 80, 40, 0);
+		Make.Widget("btn_home", Make.Obj("TopToolbar", null, 320, 960, -1), 0, -80, 0);
+		Make.Script<ToolBarManager>("ToolBarManager");
 		Make.Script<UiManager>("UiManager");
 	}
 
@@ -115,7 +137,13 @@ public static class Scenes
 		Make.Script<UICamera>("Camera");
 		Make.Sprite("ending", null, 320, 480, 10, null, false, 640, 960);
 		Make.Widget("btn_home", null, 320, 200, 0);
-		Make.Script<UiManager>("UiManager");
+		Make.Widget("TwitterBtn", null, 200, 320, 0).gameObject.AddComponent<TwitterBtn>();
+		Make.Widget("btn_screenshot", null, 440, 320, 0).gameObject.AddComponent<Test>();
+		// The review popup, its buttons tagged review as UiManager reads them.
+		GameObject review = Make.Widget("ReviewPopUp", null, 320, 640, -10, true, 400, 300).gameObject;
+		Make.Widget("PopUpReview", review, -80, -60, -1).gameObject.tag = "review";
+		Make.Widget("Close", review, 160, 110, -1).gameObject.tag = "review";
+		Make.Script<UiManager>("UiManager").ReviewPopUpObj = review;
 	}
 
 	static void First()

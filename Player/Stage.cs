@@ -63,8 +63,9 @@ public class Stage
 		Make.Widget("BtnLeft", null, 40, CenterY, -5, true, 60, 120);
 		Make.Widget("BtnRight", null, 600, CenterY, -5, true, 60, 120);
 		Make.Widget("BtnReturn", null, 320, 900, -5);
-		Make.Widget("BtnMenu", null, 600, 920, -5);
-		Make.Sprite("StageName", null, 120, 920, -5, "UI_room_name_1", false);
+		GameObject top = Make.Obj("TopToolbar", null, 320, 960, -5);
+		Make.Widget("BtnMenu", top, 280, -40, 0);
+		Make.Sprite("StageName", top, -200, -40, 0, "UI_room_name_1", false);
 		UpscreenCloseBtn = Make.Sprite("UpscreenCloseBtn", null, 520, 880, -6).gameObject;
 		Make.Sprite("ItemUpscreenCloseBtn", null, 440, 880, -6);
 		for (int i = 0; i < 3; i++)
@@ -95,13 +96,15 @@ public class Stage
 		Make.Widget("tweet_btn", tweet, 0, -80, -1);
 		Make.Widget("tweet_close_btn", tweet, 200, 200, -1);
 		Make.Widget("HintCloseBtn", null, 2000, 2000, -31).gameObject.AddComponent<AdWebViewMenu>();
+		// The review popup's buttons sit where nothing lies under them (above the rooms, clear of the
+		// top bar): a tap that moves the popup away is seen by the later scripts of the same frame.
 		GameObject pops = Make.Obj("hint_review_pop", null, 320, -2000, -30);
 		for (int p = 1; p <= 3; p++)
 		{
 			GameObject pop = Make.Widget("pop" + p, pops, 0, 0, 0, true, 640, 960).gameObject;
-			for (int b = 1; b <= (p == 1 ? 2 : 3); b++) Make.Widget("pop" + p + "_btn_" + b, pop, -160 + 160 * (b - 1), -100, -1);
+			for (int b = 1; b <= (p == 1 ? 2 : 3); b++) Make.Widget("pop" + p + "_btn_" + b, pop, -160 + 160 * (b - 1), 375, -1);
 		}
-		Make.Widget("btn_hrp_close", pops, 260, 400, -2);
+		Make.Widget("btn_hrp_close", pops, -280, 380, -2);
 		Make.Widget("Joint", null, 320, 480, -20, true, 640, 960);
 		GameObject joint = Make.Obj("JointStage", null, 320, 480, -21);
 		Make.Sprite("JointNum", joint, 0, 200, -1, "", false);
@@ -110,7 +113,13 @@ public class Stage
 		Make.Widget("btn_select", joint, 0, -320, -1);
 		Make.Sprite("NewFadeinAnime", null, 320, 480, -40, "fade", false, 640, 960).color = new Color(0, 0, 0, 0);
 
+		// The footer banner and the bottom bars' anchors, placed by UiToolBarManager.
+		Make.Sprite("FooterBannerBase", null, 320, 50, 0, "footer_banner_base", false, 640, 100);
+		Make.Obj("BottomToolbar", Make.Obj("BottomToolbarAnchor", null, 320, 0, -4).AddComponent<UIAnchor>().gameObject, 0, 0, 0);
+		Make.Obj("BottomCursorbar", Make.Obj("BottomCursorbarAnchor", null, 320, 0, -4).AddComponent<UIAnchor>().gameObject, 0, 0, 0);
+
 		// The scripts, each on the object the others look it up by.
+		Make.Script<UiToolBarManager>("UiToolBarManager");
 		Make.Script<AdManager>("Ad");
 		Make.Script<UICamera>("Camera");
 		IM = Make.Script<ItemManager>("ItemManager");
