@@ -183,6 +183,21 @@ public class Stage
 		return Make.Sprite(sprite, GimmicItem, -1000 * (k + 1), -2000, 2, sprite, true, Width, Height).gameObject;
 	}
 
+	// The word lock by the door: a spot "TenkeySS" opening a close-up with the input box (inactive
+	// until the lock is opened), the OK button and the open and error lamps.
+	public (GameObject spot, GameObject input, UISprite ok, UISprite open, UISprite error) WordLock(string sprite)
+	{
+		GameObject spot = Spot(3, "TenkeySS", sprite);
+		GameObject up = CloseUp("TenkeySS", sprite + "_ss");
+		UISprite open = Make.Widget("TenkeyOpen", up, -60, 200, -1, false);
+		open.spriteName = "tenkey_open_off";
+		UISprite error = Make.Widget("TenkeyError", up, 60, 200, -1, false);
+		error.spriteName = "tenkey_error_off";
+		GameObject input = Make.Widget("TenkeyInput", up, 0, 0, -1, true, 360, 80).gameObject;
+		input.SetActive(false);
+		return (spot, input, Make.Widget("TenkeyOkBtn", up, 0, -120, -1, true, 120, 80), open, error);
+	}
+
 	// The line the cat says over an item's close-up.
 	public void ItemLine(string sprite, string line)
 	{

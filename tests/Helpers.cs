@@ -25,6 +25,16 @@ static class Helpers
 		return play;
 	}
 
+	// The door is open: the clear object can be tapped, and its tap saves stage n and shows the joint.
+	public static Play Cleared(this Play play, int n)
+	{
+		Assert.True(Obj("Clear").collider.enabled);
+		play.Run("tap Clear");
+		Assert.Equal(n, PlayerPrefs.GetInt("StageNo" + n));
+		Assert.True(Obj("Joint").activeSelf);
+		return play;
+	}
+
 	public static GameObject Obj(string name) { return Stage.Find(name); }
 	public static string SpriteOf(string name) { return Obj(name).GetComponent<tk2dSprite>().GetCurrentSpriteDef().name; }
 }

@@ -22,12 +22,8 @@ public class Stage1Tests
 	[Fact]
 	public void WinningPathSavesTheClearAndGoesOn()
 	{
-		Play play = new Play("st1").Run(Win);
-		Assert.True(Helpers.Obj("Clear").collider.enabled);
-		play.Run("tap Clear");
-		Assert.Equal(1, PlayerPrefs.GetInt("StageNo1"));
+		Play play = new Play("st1").Run(Win).Cleared(1);
 		Assert.Equal("Clear", PlayerPrefs.GetString("ClearStage1"));
-		Assert.True(Helpers.Obj("Joint").activeSelf);
 		play.Run("tap btn_next");
 		Assert.Equal("st2", Application.loadedLevelName);
 		// Stage 1's StageManager is kept across the load; stage 2's own one saves and moves on.

@@ -29,11 +29,7 @@ public class Stages02To06Tests
 	[MemberData(nameof(Wins))]
 	public void WinningPathSavesTheClear(int n, string path)
 	{
-		Play play = new Play("st" + n).Run(path);
-		Assert.True(Helpers.Obj("Clear").collider.enabled);
-		play.Run("tap Clear");
-		Assert.Equal(n, PlayerPrefs.GetInt("StageNo" + n));
-		Assert.True(Helpers.Obj("Joint").activeSelf);
+		new Play("st" + n).Run(path).Cleared(n);
 	}
 
 	[Fact]

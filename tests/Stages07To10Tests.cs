@@ -13,21 +13,13 @@ public class Stages07To10Tests
 		return string.Concat(turns.SelectMany((n, i) => Enumerable.Repeat("tap TenkeyNum" + (i + 1) + "\n", n)));
 	}
 
-	static void Cleared(Play play, int n)
-	{
-		Assert.True(Helpers.Obj("Clear").collider.enabled);
-		play.Run("tap Clear");
-		Assert.Equal(n, PlayerPrefs.GetInt("StageNo" + n));
-		Assert.True(Helpers.Obj("Joint").activeSelf);
-	}
-
 	[Fact]
 	public void Stage7TheDialsAt8163OpenTheDoor()
 	{
 		Play play = new Play("st7").Run(ToLock + Dials(8, 1, 6, 3));
 		Assert.Equal("tenkey_open_on", Helpers.SpriteOf("TenkeyOpen"));
 		Assert.False(Helpers.Obj("TenkeyNum1").collider.enabled);
-		Cleared(play.Run(ToDoor), 7);
+		play.Run(ToDoor).Cleared(7);
 	}
 
 	[Fact]
@@ -39,7 +31,7 @@ public class Stages07To10Tests
 		Assert.True(Play.Shown(Helpers.Obj("TenkeyInput")));
 		play.Run("send Manager OnChange サキニカエル\nsend Manager Answer");
 		Assert.False(Helpers.Obj("TenkeyInput").collider.enabled);
-		Cleared(play.Run(ToDoor), 8);
+		play.Run(ToDoor).Cleared(8);
 	}
 
 	[Fact]
@@ -51,7 +43,7 @@ public class Stages07To10Tests
 		play.Run(ToLock + Dials(6, 0, 9, 2));
 		Assert.False(Helpers.Obj("JinanBalloon").activeSelf);
 		Assert.True(Helpers.Obj("JinanFace").GetComponent<tk2dSpriteAnimator>().Playing);
-		Cleared(play.Run(ToDoor), 9);
+		play.Run(ToDoor).Cleared(9);
 	}
 
 	[Fact]
@@ -60,7 +52,7 @@ public class Stages07To10Tests
 		Play play = new Play("st10").Run("tap BtnLeft\ntap Tatami\ntap Item1\ntap ItemUpscreenCloseBtn\ntap BtnRight\n" + ToLock);
 		Assert.Equal("st8_memo_ss", Helpers.SpriteOf("UseItem1"));
 		play.Run("send Manager OnChange 白\nsend Manager Answer");
-		Cleared(play.Run(ToDoor), 10);
+		play.Run(ToDoor).Cleared(10);
 	}
 
 	[Theory]

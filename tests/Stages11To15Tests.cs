@@ -37,11 +37,7 @@ public class Stages11To15Tests
 	[InlineData(15, Win15)]
 	public void WinningPathOpensTheDoorAndTheClearIsSaved(int n, string win)
 	{
-		Play play = new Play("st" + n).Run(win);
-		Assert.True(Helpers.Obj("Clear").collider.enabled);
-		play.Run("tap Clear");
-		Assert.Equal(n, PlayerPrefs.GetInt("StageNo" + n));
-		Assert.True(Helpers.Obj("Joint").activeSelf);
+		new Play("st" + n).Run(win).Cleared(n);
 	}
 
 	// A wrong code, word or tune leaves the lock shut; the right one then opens it.

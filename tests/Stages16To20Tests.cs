@@ -88,11 +88,7 @@ public class Stages16To20Tests
 	[InlineData(20)]
 	public void WinningPathOpensTheDoorAndSavesTheClear(int n)
 	{
-		Play play = new Play("st" + n).Run(Win[n - 16]);
-		Assert.True(Helpers.Obj("Clear").collider.enabled);
-		play.Run("tap Clear");
-		Assert.Equal(n, PlayerPrefs.GetInt("StageNo" + n));
-		Assert.True(Helpers.Obj("Joint").activeSelf);
+		new Play("st" + n).Run(Win[n - 16]).Cleared(n);
 	}
 
 	// A wrong key, no water, a wrong dial: the cat's line, and the door stays shut.

@@ -77,14 +77,6 @@ public class Stages21To25Tests
 	// 25: sliders 1, 0, 3, 2.
 	const string Win25 = "tap BtnRight\ntap TenkeySS\ntap Slider1\ntap Slider3\ntap Slider3\ntap Slider3\ntap Slider4\ntap Slider4\ntap UpscreenCloseBtn\ntap DoorOpen";
 
-	static void ClearSaves(Play play, int no)
-	{
-		Assert.True(Helpers.Obj("Clear").collider.enabled);
-		play.Run("tap Clear");
-		Assert.Equal(no, PlayerPrefs.GetInt("StageNo" + no));
-		Assert.True(Helpers.Obj("Joint").activeSelf);
-	}
-
 	static string Said() { return Helpers.Obj("Serifu").GetComponent<UILabel>().text; }
 
 	[Theory]
@@ -94,7 +86,7 @@ public class Stages21To25Tests
 	[InlineData(25, Win25)]
 	public void WinningPathSavesTheClear(int no, string win)
 	{
-		ClearSaves(new Play("st" + no).Run(win), no);
+		new Play("st" + no).Run(win).Cleared(no);
 	}
 
 	[Fact]
@@ -128,7 +120,7 @@ public class Stages21To25Tests
 		play.Run(taps);
 		Assert.Contains("パズルがそろった", Said());
 		play.Run("tap UpscreenCloseBtn\ntap DoorOpen");
-		ClearSaves(play, 23);
+		play.Cleared(23);
 	}
 
 	// A wrong answer gets the cat's line, keeps the door shut and puts back what it used up.

@@ -91,21 +91,12 @@ public class Stages26To30Tests
 		tap GakuDoor";
 
 	// Clear takes taps once the door is open; its tap saves the stage and shows the joint screen.
-	static Play Cleared(Play play, int no)
-	{
-		Assert.True(Helpers.Obj("Clear").collider.enabled);
-		play.Run("tap Clear");
-		Assert.Equal(no, PlayerPrefs.GetInt("StageNo" + no));
-		Assert.True(Helpers.Obj("Joint").activeSelf);
-		return play;
-	}
-
 	[Fact]
 	public void Stage26SafeDriverScrewsClockKeyOpenTheDoor()
 	{
 		Play play = new Play("st26").Run(Win26);
 		Assert.Equal("st26_wall_open", Helpers.SpriteOf("Wall"));
-		Cleared(play, 26);
+		play.Cleared(26);
 	}
 
 	[Fact]
@@ -114,7 +105,7 @@ public class Stages26To30Tests
 		Play play = new Play("st27").Run(Win27);
 		Assert.Equal(50, Helpers.Obj("Shelf").transform.localPosition.x);
 		Assert.False(Helpers.Obj("WhiteFlash").activeSelf);
-		Cleared(play, 27);
+		play.Cleared(27);
 	}
 
 	[Fact]
@@ -123,7 +114,7 @@ public class Stages26To30Tests
 		Play play = new Play("st28").Run(Win28);
 		Assert.Equal("tenkey_open_on", Helpers.SpriteOf("ToasterOpen"));
 		Assert.True(Helpers.Obj("JinanBase").activeSelf);
-		Cleared(play, 28);
+		play.Cleared(28);
 	}
 
 	[Fact]
@@ -133,13 +124,13 @@ public class Stages26To30Tests
 		Assert.True(Helpers.Obj("Mushi").renderer.enabled);
 		Assert.False(Helpers.Obj("Pot").activeSelf);
 		Assert.False(Helpers.Obj("Kabuto").activeSelf);
-		Cleared(play, 29);
+		play.Cleared(29);
 	}
 
 	[Fact]
 	public void Stage30PoseMatchBombDropTheDoorAndNextIsTheEnding()
 	{
-		Play play = Cleared(new Play("st30").Run(Win30), 30);
+		Play play = new Play("st30").Run(Win30).Cleared(30);
 		play.Run("tap btn_next");
 		Assert.Equal("Ending", Application.loadedLevelName);
 	}

@@ -16,14 +16,6 @@ public partial class Stages
 
 		// The lock by the door; its close-up holds the lamps, the OK button and the input box,
 		// which shows only while the close-up is open.
-		m.TenkeySSObj = s.Spot(3, "TenkeySS", "st10_tenkey");
-		GameObject lockUp = s.CloseUp("TenkeySS", "st10_tenkey_ss");
-		m.TenkeyOpenSprite = Make.Widget("TenkeyOpen", lockUp, -60, 200, -1, false);
-		m.TenkeyOpenSprite.spriteName = "tenkey_open_off";
-		m.TenkeyErrorSprite = Make.Widget("TenkeyError", lockUp, 60, 200, -1, false);
-		m.TenkeyErrorSprite.spriteName = "tenkey_error_off";
-		m.TenkeyInputObj = Make.Widget("TenkeyInput", lockUp, 0, 0, -1, true, 360, 80).gameObject;
-		m.TenkeyInputObj.SetActive(false);
-		m.TenkeyOkBtnSprite = Make.Widget("TenkeyOkBtn", lockUp, 0, -120, -1, true, 120, 80);
+		(m.TenkeySSObj, m.TenkeyInputObj, m.TenkeyOkBtnSprite, m.TenkeyOpenSprite, m.TenkeyErrorSprite) = s.WordLock("st10_tenkey");
 	}
 }

@@ -8,15 +8,7 @@ public partial class Stages
 	{
 		ManagerSt13 m = s.Manager<ManagerSt13>();
 		// The word lock by the door, as in stage 12.
-		m.TenkeySSObj = s.Spot(3, "TenkeySS", "st13_tenkey");
-		GameObject lockUp = s.CloseUp("TenkeySS", "st13_tenkey_ss");
-		m.TenkeyInputObj = Make.Widget("TenkeyInput", lockUp, 0, 100, -1, true, 300, 60).gameObject;
-		m.TenkeyInputObj.SetActive(false);
-		m.TenkeyOkBtnSprite = Make.Widget("TenkeyOkBtn", lockUp, 0, 0, -1, true, 120, 60);
-		m.TenkeyOpenSprite = Make.Widget("TenkeyOpen", lockUp, -80, -200, -1, false);
-		m.TenkeyOpenSprite.spriteName = "tenkey_open_off";
-		m.TenkeyErrorSprite = Make.Widget("TenkeyError", lockUp, 80, -200, -1, false);
-		m.TenkeyErrorSprite.spriteName = "tenkey_error_off";
+		(m.TenkeySSObj, m.TenkeyInputObj, m.TenkeyOkBtnSprite, m.TenkeyOpenSprite, m.TenkeyErrorSprite) = s.WordLock("st13_tenkey");
 		s.Spot(0, "CoilSS", "st13_coil");
 
 		// The memos: the first behind the sliding shelf, shown only while the shelf is open.
