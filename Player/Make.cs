@@ -43,6 +43,15 @@ public static class Make
 		return s;
 	}
 
+	// An NGUI button: a widget whose click sends the message to the target (itself when none).
+	public static GameObject Button(string name, GameObject parent, float x, float y, float z, GameObject target, string message, float w = 60, float h = 60)
+	{
+		UIButtonMessage b = Widget(name, parent, x, y, z, true, w, h).gameObject.AddComponent<UIButtonMessage>();
+		b.target = target;
+		b.functionName = message;
+		return b.gameObject;
+	}
+
 	public static UILabel Label(string name, GameObject parent, float x, float y, float z)
 	{
 		return Obj(name, parent, x, y, z).AddComponent<UILabel>();

@@ -1,6 +1,7 @@
 // One run of the game: builds a scene through the engine stand-in, turns each command into the
 // input of a few frames, runs frames until what the command started has settled, and prints what
-// changed on screen. The Player program and the tests both play through this class.
+// changed on screen as it happens (what moved, at the command's end). The Player program and the
+// tests both play through this class.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -11,9 +12,10 @@ public class Play
 {
 	const float SettleLimit = 10f;
 	readonly Action<string> print;
-	Dictionary<GameObject, Look> before;
+	Dictionary<GameObject, Look> last, before;
+	int loads, quiet;
 
-	record struct Look(bool shown, string sprite, string text, Vector3 place);
+	record struct Look(bool shown, string sprite, string text, Vector3 place, Vector3 angles, Vector3 scale);
 	Vector3 held;
 
 	public Play(string scene, int seed = 1, string prefsFile = null, Action<string> output = null)
@@ -28,6 +30,9 @@ public class Play
 		Engine.SceneBuilder = Scenes.Build;
 		Engine.Output = line => print("  " + line);
 		Engine.LoadNow(scene);
+		last = Snapshot();
+		loads = Engine.Loads;
+		quiet = 1;
 		Settle();
 	}
 
@@ -36,8 +41,7 @@ public class Play
 	{
 		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		Engine.Generation++;
-		before = Snapshot();
-		int loads = Engine.Loads;
+		before = last;
 		bool ok = true;
 		switch (w[0])
 		{
@@ -74,7 +78,7 @@ public class Play
 				ok = Send(w[1], w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
 				break;
 			case "wait":
-				for (float t = 0; t < Num(w[1]) - Engine.Step / 2; t += Engine.Step) Engine.Frame();
+				for (float t = 0; t < Num(w[1]) - Engine.Step / 2; t += Engine.Step) Frame();
 				break;
 			case "pause":
 			case "resume":
@@ -89,7 +93,7 @@ public class Play
 				print("  unknown command " + w[0]);
 				return false;
 		}
-		PrintChanges(Engine.Loads != loads);
+		PrintMoved();
 		return ok;
 	}
 
@@ -109,7 +113,7 @@ public class Play
 		Vector3 p = at.Value, end = new Vector3(p.x + dx, p.y, 0);
 		Input.SetTouches(TouchPhase.Began, Enumerable.Repeat((Vector2)p, fingers).ToArray());
 		Input.SetMouse(p, true, true, false);
-		Engine.Frame();
+		Frame();
 		Input.SetTouches(TouchPhase.Ended, Enumerable.Repeat((Vector2)end, fingers).ToArray());
 		Input.SetMouse(end, false, false, true);
 		Settle();
@@ -130,12 +134,13 @@ public class Play
 		return true;
 	}
 
-	// Frames until the work the command started has ended (at least one frame, at most ten seconds).
+	// Frames until the work the command started has ended and a scene it loaded has started (at
+	// least one frame, at most ten seconds).
 	void Settle()
 	{
 		float start = Engine.Now;
-		do Engine.Frame();
-		while (Engine.Pending && Engine.Now - start < SettleLimit);
+		do Frame();
+		while ((Engine.Pending || quiet > 0) && Engine.Now - start < SettleLimit);
 	}
 
 	Vector3? TapPoint(string name)
@@ -183,31 +188,45 @@ public class Play
 			UISprite ui = go.GetComponent<UISprite>();
 			UILabel label = go.GetComponent<UILabel>();
 			if (go.renderer == null && ui == null && label == null) continue;
-			s[go] = new Look(Shown(go), tk != null ? tk.GetCurrentSpriteDef().name : ui != null ? ui.spriteName : null, label != null ? label.text : null, go.transform.position);
+			Transform t = go.transform;
+			s[go] = new Look(Shown(go), tk != null ? tk.GetCurrentSpriteDef().name : ui != null ? ui.spriteName : null, label != null ? label.text : null, t.position, t.eulerAngles, t.localScale);
 		}
 		return s;
 	}
 
-	// After a load only the scene's name (the engine prints it) and its speech are printed.
-	void PrintChanges(bool loaded)
+	// One frame, then what it showed, hid, changed or said. In the frame that loads a scene and
+	// the one after (its Start), only the scene's name (the engine prints it) and speech are printed.
+	void Frame()
 	{
-		var after = Snapshot();
-		if (loaded) before = after.ToDictionary(kv => kv.Key, kv => kv.Value with { text = null });
-		List<string> shown = new List<string>(), hidden = new List<string>(), moved = new List<string>();
-		foreach (var kv in after)
+		Engine.Frame();
+		var now = Snapshot();
+		if (Engine.Loads != loads) { loads = Engine.Loads; quiet = 2; }
+		bool all = quiet-- <= 0;
+		List<string> shown = new List<string>(), hidden = new List<string>();
+		foreach (var kv in now)
 		{
-			before.TryGetValue(kv.Key, out var was);
-			var now = kv.Value;
-			if (now.shown && !was.shown) shown.Add(kv.Key.name);
-			if (!now.shown && was.shown) hidden.Add(kv.Key.name);
-			if (now.shown && was.shown && now.place != was.place) moved.Add(kv.Key.name);
-			if (now.sprite != was.sprite && now.sprite != null && (now.shown || was.shown)) print("  sprite " + kv.Key.name + ": " + now.sprite);
-			if (now.text != null && now.shown && (now.text != was.text || !was.shown) && now.text.Length > 0)
-				print("  " + kv.Key.name + ": " + now.text.Replace("\n", " "));
+			last.TryGetValue(kv.Key, out var was);
+			var look = kv.Value;
+			if (all && look.shown && !was.shown) shown.Add(kv.Key.name);
+			if (all && !look.shown && was.shown) hidden.Add(kv.Key.name);
+			if (all && look.sprite != was.sprite && look.sprite != null && (look.shown || was.shown)) print("  sprite " + kv.Key.name + ": " + look.sprite);
+			if (look.text != null && look.shown && (look.text != was.text || !was.shown) && look.text.Length > 0)
+				print("  " + kv.Key.name + ": " + look.text.Replace("\n", " "));
 		}
-		foreach (var kv in before) if (!after.ContainsKey(kv.Key) && kv.Value.shown) hidden.Add(kv.Key.name);
+		if (all) foreach (var kv in last) if (!now.ContainsKey(kv.Key) && kv.Value.shown) hidden.Add(kv.Key.name);
 		if (shown.Count > 0) print("  shown: " + string.Join(", ", shown));
 		if (hidden.Count > 0) print("  hidden: " + string.Join(", ", hidden));
+		last = now;
+		if (!all) before = now;
+	}
+
+	// What is shown at the command's end in another place, turn or size than at its start.
+	void PrintMoved()
+	{
+		List<string> moved = new List<string>();
+		foreach (var (go, look) in last)
+			if (look.shown && before.TryGetValue(go, out var was) && was.shown && (look.place != was.place || look.angles != was.angles || look.scale != was.scale))
+				moved.Add(string.Format(CultureInfo.InvariantCulture, "{0} ({1:0}, {2:0})", go.name, look.place.x, look.place.y));
 		if (moved.Count > 0) print("  moved: " + string.Join(", ", moved));
 	}
 }

@@ -59,6 +59,21 @@ public static class Scenes
 	{
 		Make.Script<AdManager>("Ad");
 		Make.Script<UICamera>("Camera");
+		Select();
+		// The bars ToolBarManager places: the footer banner at the bottom, the bottom bar above it,
+		// the top bar at the top.
+		Make.Sprite("FooterBannerBase", null, 320, 50, 0, "footer_banner_base", false, 640, 100);
+		GameObject bottom = Make.Obj("BottomToolbar", null, 320, 100, -1);
+		Make.Widget("btn_twitter", bottom, -80, 40, 0);
+		Make.Widget("btn_line", bottom, 80, 40, 0);
+		Make.Widget("btn_home", Make.Obj("TopToolbar", null, 320, 960, -1), 0, -80, 0);
+		Make.Script<ToolBarManager>("ToolBarManager");
+		Make.Script<UiManager>("UiManager");
+	}
+
+	// The stage select screen: StageSelect with its three pages of stage buttons and the arrows.
+	static void Select()
+	{
 		StageSelect ss = Make.Script<StageSelect>("StageSelect");
 		ss.StageSprite = new tk2dSprite[30];
 		ss.StageClear = new GameObject[30];
@@ -77,15 +92,6 @@ public static class Scenes
 		}
 		ss.DirBtn = new[] { Make.Widget("btn_right", null, 600, 480, -1).gameObject, Make.Widget("btn_left", null, 40, 480, -1).gameObject };
 		ss.DirBtn[1].SetActive(false);
-		// The bars ToolBarManager places: the footer banner at the bottom, the bottom bar above it,
-		// the top bar at the top.
-		Make.Sprite("FooterBannerBase", null, 320, 50, 0, "footer_banner_base", false, 640, 100);
-		GameObject bottom = Make.Obj("BottomToolbar", null, 320, 100, -1);
-		Make.Widget("btn_twitter", bottom, -80, 40, 0);
-		Make.Widget("btn_line", bottom, 80, 40, 0);
-		Make.Widget("btn_home", Make.Obj("TopToolbar", null, 320, 960, -1), 0, -80, 0);
-		Make.Script<ToolBarManager>("ToolBarManager");
-		Make.Script<UiManager>("UiManager");
 	}
 
 	static void CollectionScene()
@@ -110,10 +116,10 @@ public static class Scenes
 			c.TanteiMedalObj[i] = Make.Sprite("TenteiMedal" + (i + 1), null, 120 + 80 * i, 160, -1, "medal2_" + (i + 1)).gameObject;
 			c.TanteiMedalObj[i].SetActive(false);
 		}
-		c.DirBtnObj = new[] { Make.Widget("btn_left", null, 40, 480, -1).gameObject, Make.Widget("btn_right", null, 600, 480, -1).gameObject };
+		c.DirBtnObj = new[] { Make.Button("btn_left", null, 40, 480, -1, c.gameObject, "LeftMove"), Make.Button("btn_right", null, 600, 480, -1, c.gameObject, "RightMove") };
 		c.DirBtnObj[0].SetActive(false);
-		Make.Widget("btn_home", null, 320, 880, -1);
-		c.MedalUpObj = Make.Widget("MedalUp", null, 320, 480, -10, true, 640, 960).gameObject;
+		Make.Button("btn_home", null, 320, 880, -1, c.gameObject, "HomeMove");
+		c.MedalUpObj = Make.Button("MedalUp", null, 320, 480, -10, c.gameObject, "UpClose", 640, 960);
 		c.MedalUpFontSprite = Make.Sprite("MedalUpFont", c.MedalUpObj, 0, 300, -1, "", false);
 		c.GetMedalUpSprite = Make.Sprite("GetMedalUp", c.MedalUpObj, 0, 100, -1, "", false);
 		c.JinanUpSprite = Make.Sprite("JinanUp", c.MedalUpObj, -150, -100, -1, "", false);
@@ -127,7 +133,7 @@ public static class Scenes
 		Make.Script<AdManager>("Ad");
 		Make.Script<UICamera>("Camera");
 		Make.Sprite("opening", null, 320, 480, 10, null, false, 640, 960);
-		Make.Widget("StartBtn", null, 320, 200, 0).gameObject.AddComponent<StartBtn>();
+		Make.Button("StartBtn", null, 320, 200, 0, null, "StartGame").AddComponent<StartBtn>();
 		Make.Script<UiManager>("UiManager");
 	}
 
@@ -137,8 +143,8 @@ public static class Scenes
 		Make.Script<UICamera>("Camera");
 		Make.Sprite("ending", null, 320, 480, 10, null, false, 640, 960);
 		Make.Widget("btn_home", null, 320, 200, 0);
-		Make.Widget("TwitterBtn", null, 200, 320, 0).gameObject.AddComponent<TwitterBtn>();
-		Make.Widget("btn_screenshot", null, 440, 320, 0).gameObject.AddComponent<Test>();
+		Make.Button("TwitterBtn", null, 200, 320, 0, null, "SendTwitterBtn").AddComponent<TwitterBtn>();
+		Make.Button("btn_screenshot", null, 440, 320, 0, null, "ScreenShot").AddComponent<Test>();
 		// The review popup, its buttons tagged review as UiManager reads them.
 		GameObject review = Make.Widget("ReviewPopUp", null, 320, 640, -10, true, 400, 300).gameObject;
 		Make.Widget("PopUpReview", review, -80, -60, -1).gameObject.tag = "review";
@@ -146,9 +152,11 @@ public static class Scenes
 		Make.Script<UiManager>("UiManager").ReviewPopUpObj = review;
 	}
 
+	// Where the opening's start leads: the stage select screen, home button beside it.
 	static void First()
 	{
 		Make.Script<UICamera>("Camera");
-		Make.Sprite("first", null, 320, 480, 10, null, false, 640, 960);
+		Select();
+		Make.Widget("btn_home", null, 320, 880, -1);
 	}
 }

@@ -68,10 +68,13 @@ public class Stage
 		Make.Sprite("StageName", top, -200, -40, 0, "UI_room_name_1", false);
 		UpscreenCloseBtn = Make.Sprite("UpscreenCloseBtn", null, 520, 880, -6).gameObject;
 		Make.Sprite("ItemUpscreenCloseBtn", null, 440, 880, -6);
+		// The item slots are on the bottom bar, its anchor raised by the banner's height (100) and toolpos.
+		GameObject bar = Make.Obj("BottomToolbar", Make.Obj("BottomToolbarAnchor", null, 320, 0, -4).AddComponent<UIAnchor>().gameObject, 0, -100, 0);
+		Make.Obj("BottomCursorbar", Make.Obj("BottomCursorbarAnchor", null, 320, 0, -4).AddComponent<UIAnchor>().gameObject, 0, 0, 0);
 		for (int i = 0; i < 3; i++)
 		{
-			Make.Sprite("UseItemBox" + (i + 1), null, 200 + 120 * i, 60, -4, "UI_item_box_normal", false, 100, 100);
-			tk2dSprite slot = Make.Sprite("UseItem" + (i + 1), null, 200 + 120 * i, 60, -5, "", true, 90, 90);
+			Make.Sprite("UseItemBox" + (i + 1), bar, -120 + 120 * i, 60, 0, "UI_item_box_normal", false, 100, 100);
+			tk2dSprite slot = Make.Sprite("UseItem" + (i + 1), bar, -120 + 120 * i, 60, -1, "", true, 90, 90);
 			MyException.Disable(slot);
 		}
 		GameObject frame = Make.Sprite("SerifuFrame", null, 320, 140, -4, "serifu_frame", false, 620, 70).gameObject;
@@ -113,10 +116,8 @@ public class Stage
 		Make.Widget("btn_select", joint, 0, -320, -1);
 		Make.Sprite("NewFadeinAnime", null, 320, 480, -40, "fade", false, 640, 960).color = new Color(0, 0, 0, 0);
 
-		// The footer banner and the bottom bars' anchors, placed by UiToolBarManager.
+		// The footer banner, placed by UiToolBarManager.
 		Make.Sprite("FooterBannerBase", null, 320, 50, 0, "footer_banner_base", false, 640, 100);
-		Make.Obj("BottomToolbar", Make.Obj("BottomToolbarAnchor", null, 320, 0, -4).AddComponent<UIAnchor>().gameObject, 0, 0, 0);
-		Make.Obj("BottomCursorbar", Make.Obj("BottomCursorbarAnchor", null, 320, 0, -4).AddComponent<UIAnchor>().gameObject, 0, 0, 0);
 
 		// The scripts, each on the object the others look it up by.
 		Make.Script<UiToolBarManager>("UiToolBarManager");
@@ -195,7 +196,7 @@ public class Stage
 		error.spriteName = "tenkey_error_off";
 		GameObject input = Make.Widget("TenkeyInput", up, 0, 0, -1, true, 360, 80).gameObject;
 		input.SetActive(false);
-		return (spot, input, Make.Widget("TenkeyOkBtn", up, 0, -120, -1, true, 120, 80), open, error);
+		return (spot, input, Make.Button("TenkeyOkBtn", up, 0, -120, -1, ManagerObj, "Answer", 120, 80).GetComponent<UISprite>(), open, error);
 	}
 
 	// The line the cat says over an item's close-up.

@@ -1,5 +1,5 @@
 // Stand-ins for the ad service: the banner manager, the rectangle ad and the act-ad view. They
-// keep which ad is shown and nothing else.
+// keep which ad is shown, print each change, and nothing else.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -8,7 +8,7 @@ public class AdManager : MonoBehaviour
 	public readonly HashSet<string> Shown = new HashSet<string> { "Banner", "Icon" };
 	public int SceneMoves;
 
-	void Show(string ad, bool on) { if (on) Shown.Add(ad); else Shown.Remove(ad); }
+	void Show(string ad, bool on) { if (on ? Shown.Add(ad) : Shown.Remove(ad)) Engine.Print((on ? "ad shown " : "ad hidden ") + ad); }
 	public void AdShowBanner() { Show("Banner", true); }
 	public void AdHideBanner() { Show("Banner", false); }
 	public void AdShowBanner2() { Show("Banner2", true); }

@@ -1,5 +1,6 @@
 // The tests play through the Player's Play class, as a player types commands.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -17,11 +18,14 @@ static class Helpers
 		return file;
 	}
 
-	// Plays the commands, one a line; each must be carried out.
+	// Plays the commands, one a line; each must be carried out with no script throwing.
 	public static Play Run(this Play play, string commands)
 	{
 		foreach (string line in commands.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+		{
 			Assert.True(play.Do(line), "could not: " + line);
+			Assert.True(Engine.Exceptions == 0, "a script threw at: " + line);
+		}
 		return play;
 	}
 
@@ -33,6 +37,24 @@ static class Helpers
 		Assert.Equal(n, PlayerPrefs.GetInt("StageNo" + n));
 		Assert.True(Obj("Joint").activeSelf);
 		return play;
+	}
+
+	// A run whose printed lines are kept.
+	public static (Play play, List<string> lines) Start(string scene)
+	{
+		List<string> lines = new List<string>();
+		return (new Play(scene, 1, Prefs(), lines.Add), lines);
+	}
+
+	// The lines hold these, in this order.
+	public static void InOrder(List<string> lines, params string[] expected)
+	{
+		int at = 0;
+		foreach (string e in expected)
+		{
+			at = lines.FindIndex(at, l => l.Trim() == e);
+			Assert.True(at >= 0, "not in order: " + e);
+		}
 	}
 
 	public static GameObject Obj(string name) { return Stage.Find(name); }

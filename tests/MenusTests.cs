@@ -44,7 +44,7 @@ public class MenusTests
 		string file = NewFile();
 		Play play = new Play("Collection", seed, file);
 		if (installed) InstallCheckPlugin.Installed.Add(Package);
-		play.Run("send Collection HomeMove");
+		play.Run("tap btn_home");
 		int hash = PlayerPrefs.GetInt("myHash");
 		Assert.Equal(0, PlayerPrefs.GetInt("MyScore", -1));
 		Assert.Equal(1, PlayerPrefs.GetInt("os"));
@@ -158,12 +158,13 @@ public class MenusTests
 		Assert.True(Helpers.Obj("MedalUp").activeSelf);
 		Assert.Equal(new[] { "medal2_font_2", "medal2_2", "medal2_jinan_2", "medal2_title_2", "medal2_serifu_2" },
 			new[] { "MedalUpFont", "GetMedalUp", "JinanUp", "MedalUpTitle", "JinanSerifu" }.Select(Helpers.SpriteOf));
-		play.Run("send Collection UpClose\nsend Collection RightMove\nsend Collection RightMove");
+		play.Run("tap MedalUp\ntap btn_right\ntap btn_right");
 		Assert.False(Helpers.Obj("MedalUp").activeSelf);
 		Assert.True(Helpers.Obj("MedalSet3").activeSelf && !Helpers.Obj("btn_right").activeSelf);
-		play.Run("send Collection LeftMove");
+		Assert.False(play.Do("tap btn_right"));
+		play.Run("tap btn_left");
 		Assert.True(Helpers.Obj("MedalSet2").activeSelf && !Helpers.Obj("MedalSet3").activeSelf && Helpers.Obj("btn_right").activeSelf);
-		play.Run("send Collection HomeMove");
+		play.Run("tap btn_home");
 		Assert.Equal("Title", Application.loadedLevelName);
 
 		play = new Play("StageSelect", 1, file).Run("tap btn_right\ntap btn_right");
@@ -187,6 +188,8 @@ public class MenusTests
 		new Play("st1", 1, file);
 		Assert.Equal(120f, Helpers.Obj("BottomToolbarAnchor").GetComponent<UIAnchor>().pixelOffset.y);
 		Assert.Equal(105f, Helpers.Obj("BottomCursorbarAnchor").GetComponent<UIAnchor>().pixelOffset.y);
+		Assert.Equal(120f, Helpers.Obj("BottomToolbarAnchor").transform.position.y);
+		Assert.Equal(105f, Helpers.Obj("BottomCursorbarAnchor").transform.position.y);
 		Assert.Equal(new Vector3(320, 0, 0), Helpers.Obj("FooterBannerBase").transform.position);
 	}
 
@@ -196,15 +199,17 @@ public class MenusTests
 	{
 		string shot = Application.dataPath + "/screenshotz.png";
 		File.Delete(shot);
-		new Play("Ending", 1, Helpers.Prefs(("MyScore", 30))).Run("send TwitterBtn SendTwitterBtn\nsend btn_screenshot ScreenShot");
+		new Play("Ending", 1, Helpers.Prefs(("MyScore", 30))).Run("tap TwitterBtn\ntap btn_screenshot");
 		Assert.Contains(GameServer.Posts, p => p.path == "/prison/twitter/str_a.php" && p.fields["com"] == "0" && p.fields["point"] == "30");
 		Assert.Equal(Intent + WWW.EscapeURL("ステージ30まで脱出したにゃん！"), Opened);
 		Assert.Equal(0x89, File.ReadAllBytes(shot)[0]);
-		Play play = new Play("Opening", 1, NewFile());
+		Play play = new Play("Title", 1, NewFile()).Run("tap btn_start");
 		float t = Engine.Now;
-		play.Run("send StartBtn StartGame");
+		play.Run("tap StartBtn");
 		Assert.Equal("1st", Application.loadedLevelName);
 		Assert.InRange(Engine.Now - t, 0.99f, 1.1f);
+		play.Run("tap stage1");
+		Assert.Equal("st1", Application.loadedLevelName);
 		new Play("Title", 1, NewFile());
 		Assert.Null(Helpers.Obj("title_logo").GetComponent<DestroyMyself>());
 	}

@@ -29,7 +29,7 @@ public class Stages07To10Tests
 		Assert.False(Helpers.Obj("TenkeyInput").activeSelf);
 		play.Run("tap ItemUpscreenCloseBtn");
 		Assert.True(Play.Shown(Helpers.Obj("TenkeyInput")));
-		play.Run("send Manager OnChange サキニカエル\nsend Manager Answer");
+		play.Run("send Manager OnChange サキニカエル\ntap TenkeyOkBtn");
 		Assert.False(Helpers.Obj("TenkeyInput").collider.enabled);
 		play.Run(ToDoor).Cleared(8);
 	}
@@ -51,7 +51,7 @@ public class Stages07To10Tests
 	{
 		Play play = new Play("st10").Run("tap BtnLeft\ntap Tatami\ntap Item1\ntap ItemUpscreenCloseBtn\ntap BtnRight\n" + ToLock);
 		Assert.Equal("st8_memo_ss", Helpers.SpriteOf("UseItem1"));
-		play.Run("send Manager OnChange 白\nsend Manager Answer");
+		play.Run("send Manager OnChange 白\ntap TenkeyOkBtn");
 		play.Run(ToDoor).Cleared(10);
 	}
 
@@ -60,12 +60,12 @@ public class Stages07To10Tests
 	[InlineData("st10", "黒", "白色")]
 	public void AWrongWordKeepsTheDoorShutAndTheOkButtonComesBack(string stage, string wrong, string right)
 	{
-		Play play = new Play(stage).Run(ToLock + "send Manager OnChange " + wrong + "\nsend Manager Answer");
+		Play play = new Play(stage).Run(ToLock + "send Manager OnChange " + wrong + "\ntap TenkeyOkBtn");
 		Assert.Contains("キーエラー", AudioController.Played);
 		Assert.Equal("tenkey_error_off", Helpers.Obj("TenkeyError").GetComponent<UISprite>().spriteName);
 		Assert.True(Helpers.Obj("TenkeyOkBtn").collider.enabled);
 		Assert.False(play.Do("tap DoorOpen"));
-		play.Run("send Manager OnChange " + right + "\nsend Manager Answer\n" + ToDoor);
+		play.Run("send Manager OnChange " + right + "\ntap TenkeyOkBtn\n" + ToDoor);
 		Assert.True(Helpers.Obj("Clear").collider.enabled);
 	}
 }

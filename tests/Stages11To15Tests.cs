@@ -13,9 +13,9 @@ public class Stages11To15Tests
 
 	// 12 and 13: the word typed in the lock's input box, confirmed with OK.
 	public const string Word = "tap BtnRight\ntap TenkeySS\nsend Manager OnChange ";
-	public const string Win12 = Word + "いっしょうけんめい\nsend Manager Answer\n" + Door;
+	public const string Win12 = Word + "いっしょうけんめい\ntap TenkeyOkBtn\n" + Door;
 	public const string Win13 = "tap Item3\ntap ItemUpscreenCloseBtn\ntap BtnLeft\ntap Bg2_Shelf\ntap Item1\ntap ItemUpscreenCloseBtn\n"
-		+ "tap BtnRight\n" + Word + "赤\nsend Manager Answer\n" + Door;
+		+ "tap BtnRight\n" + Word + "赤\ntap TenkeyOkBtn\n" + Door;
 
 	// 14: the bag's dials 4-2-0-1, the cushion inside; step, cushion, then the key at the key hole.
 	public const string Step = "tap BtnLeft\ntap Item2\ntap ItemUpscreenCloseBtn\ntap Item1\ntap ItemUpscreenCloseBtn\ntap BtnLeft\n";
@@ -43,7 +43,7 @@ public class Stages11To15Tests
 	// A wrong code, word or tune leaves the lock shut; the right one then opens it.
 	[Theory]
 	[InlineData("st11", Dial, "tap TenkeyNum4", "DoorOpen")]
-	[InlineData("st12", Word + "一生懸命\nsend Manager Answer", "send Manager OnChange いっしょうけんめい\nsend Manager Answer", "DoorOpen")]
+	[InlineData("st12", Word + "一生懸命\ntap TenkeyOkBtn", "send Manager OnChange いっしょうけんめい\ntap TenkeyOkBtn", "DoorOpen")]
 	[InlineData("st15", "tap st15_xylophone_ss\ntap UpBtn5\ntap UpBtn3\ntap UpBtn2\ntap UpBtn1\ntap UpBtn4", Tune, "Item1")]
 	public void AWrongAnswerLeavesItShutUntilTheRightOne(string scene, string wrong, string right, string opened)
 	{

@@ -83,7 +83,8 @@ namespace UnityEngine
 				MethodInfo m = Engine.FindMethod(mb.GetType(), methodName, value);
 				if (m == null) continue;
 				received = true;
-				object result = m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { value });
+				object result = null;
+				Engine.Guard(() => result = m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { value }));
 				if (result is IEnumerator routine) mb.StartCoroutine(routine);
 			}
 			if (!received && options == SendMessageOptions.RequireReceiver)
