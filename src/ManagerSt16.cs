@@ -297,10 +297,13 @@ public class ManagerSt16 : MonoBehaviour {
     {
         SerifuCnt = 0;
 
-        // The keypad is reset and locked only if playback was started, so the next bag tap begins
-        // from a clean state.
+        // The keypad is reset and locked, and the playback stopped, only if playback was started,
+        // so the next bag tap begins from a clean state.
         if (LightActionFlg)
         {
+            StopAllCoroutines();
+            BtnCnt = 0;
+            NumberLightCnt = 0;
             for (int a = 0; a < NumSprite.Length; a++)
             {
                 NumSprite[a].SetSprite("st16_light_btn_1");

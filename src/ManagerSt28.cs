@@ -361,9 +361,7 @@ public class ManagerSt28 : MonoBehaviour {
 			BM.UpScreen("SerifuUp");
 			CM.CharaUpOn("Suprise");
 			Serifu.text = "このままはムリにゃん！！\nお腹いたくなるにゃん！";
-		}
-
-		if (Chicken2UseFlg == true || Chicken2UpFlg == true) {
+		} else if (Chicken2UseFlg == true || Chicken2UpFlg == true) {
 			Chicken2UseFlg = false;
 			Chicken2UpFlg = false;
 			IM.UseItemViewDisable ("st28_chicken_2");

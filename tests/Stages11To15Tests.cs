@@ -53,6 +53,17 @@ public class Stages11To15Tests
 		Assert.NotNull(GameObject.Find(opened));
 	}
 
+	[Theory]
+	[InlineData("st12")]
+	[InlineData("st13")]
+	public void TheCoilOpensItsCloseUpWithTheCatsLine(string stage)
+	{
+		new Play(stage).Run("tap CoilSS");
+		Assert.True(Play.Shown(Helpers.Obj("Gimmic").transform.FindChild("CoilSS").gameObject));
+		Assert.True(Play.Shown(Helpers.Obj("Serifu")));
+		Assert.Equal("蚊取り線香だにゃ！", Helpers.Obj("Serifu").GetComponent<UILabel>().text);
+	}
+
 	[Fact]
 	public void WithTheStepAloneJinanSulksAndTheDoorStaysShut()
 	{

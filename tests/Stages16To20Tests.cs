@@ -114,6 +114,24 @@ public class Stages16To20Tests
 		Assert.NotNull(Helpers.Obj("BagSSOpen"));
 	}
 
+	[Fact]
+	public void TheLightsArePadButtonsLitInTheCodesOrder()
+	{
+		var (play, lines) = Helpers.Start("st16");
+		play.Run("tap BtnLeft\ntap BagSSClose\nwait 3");
+		Helpers.InOrder(lines, new[] { 5, 1, 9, 4, 2 }.Select(n => "sprite LightBtn" + n + ": st16_light_btn_2").ToArray());
+	}
+
+	// Backing out of the pad, after two presses or during the lights, starts it afresh.
+	[Theory]
+	[InlineData("wait 3\ntap LightBtn5\ntap LightBtn1")]
+	[InlineData("wait 0.5")]
+	public void BackingOutOfThePadLeavesItClean(string before)
+	{
+		new Play("st16").Run("tap BtnLeft\ntap BagSSClose\n" + before + "\ntap UpscreenCloseBtn\ntap BagSSClose\nwait 3\n" + Lights);
+		Assert.NotNull(Helpers.Obj("BagSSOpen"));
+	}
+
 	const string Game = "tap BtnLeft\ntap Game\ntap GameStart";
 
 	[Fact]

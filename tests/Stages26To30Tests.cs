@@ -118,6 +118,14 @@ public class Stages26To30Tests
 	}
 
 	[Fact]
+	public void Stage28TheRawChickenGivenToTheCatIsRefused()
+	{
+		new Play("st28").Run("tap BtnLeft\ntap BagSSOpen\ntap BagCloseUp\ntap Item1\ntap ItemUpscreenCloseBtn\ntap BtnRight\ntap UseItem1\ntap JinanBase");
+		Assert.Equal("このままはムリにゃん！！\nお腹いたくなるにゃん！", Helpers.Obj("Serifu").GetComponent<UILabel>().text);
+		Assert.True(Play.Shown(Helpers.Obj("SerifuJinanSuprise")));
+	}
+
+	[Fact]
 	public void Stage29TiltShowsTheBugAndTheRideBreaksThePotForTheKey()
 	{
 		Play play = new Play("st29").Run(Win29);

@@ -9,7 +9,9 @@ public partial class Stages
 		ManagerSt13 m = s.Manager<ManagerSt13>();
 		// The word lock by the door, as in stage 12.
 		(m.TenkeySSObj, m.TenkeyInputObj, m.TenkeyOkBtnSprite, m.TenkeyOpenSprite, m.TenkeyErrorSprite) = s.WordLock("st13_tenkey");
+		// The coil opens its close-up, where the cat says what it is.
 		s.Spot(0, "CoilSS", "st13_coil");
+		s.CloseUp("CoilSS", "st13_coil_ss");
 
 		// The memos: the first behind the sliding shelf, shown only while the shelf is open.
 		Vector3 shelf = Stage.Find("Bg2_Shelf").transform.localPosition;

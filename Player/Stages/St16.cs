@@ -7,18 +7,18 @@ public partial class Stages
 	public static void St16(Stage s)
 	{
 		ManagerSt16 m = s.Manager<ManagerSt16>();
-		// The bag, renamed "BagSSOpen" by the code: the lights and the 3x3 pad in one close-up,
+		// The bag, renamed "BagSSOpen" by the code: the 3x3 pad of lights in one close-up,
 		// the bag's inside in the other.
 		m.BagSSObj = s.Spot(1, "BagSSClose", "st16_bag");
 		GameObject pad = s.CloseUp("BagSSClose", "st16_bag_ss");
-		m.LightNumSprite = new tk2dSprite[5];
-		for (int i = 0; i < 5; i++) m.LightNumSprite[i] = Make.Sprite("LightNum" + (i + 1), pad, -160 + 80 * i, 200, -1, "st16_light_btn_1", false);
 		m.NumSprite = new tk2dSprite[9];
 		for (int i = 0; i < 9; i++)
 		{
 			m.NumSprite[i] = Stage.Tk(s.Place(pad, "LightBtn" + (i + 1), -90 + 90 * (i % 3), 60 - 90 * (i / 3), "st16_light_btn_1", 80, 80));
 			m.NumSprite[i].collider.enabled = false;
 		}
+		// The lights are the pad's own buttons, lit in the code's order.
+		m.LightNumSprite = new[] { m.NumSprite[4], m.NumSprite[0], m.NumSprite[8], m.NumSprite[3], m.NumSprite[1] };
 		GameObject bag = s.CloseUp("BagSSOpen", "st16_bag_ss_open");
 		m.BagUpObj = new[] { s.Place(bag, "BagCloseUp", 0, 0, "st16_bag_close", 300, 200), s.Place(bag, "BagOpenUp", 0, 0, "st16_bag_open", 300, 200) };
 		s.Place(m.BagUpObj[1], "Item1", 0, 0, "st16_cat_hand");
