@@ -42,6 +42,7 @@ public class Play
 		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		Engine.Generation++;
 		before = last;
+		int loaded = Engine.Loads;
 		bool ok = true;
 		switch (w[0])
 		{
@@ -93,7 +94,7 @@ public class Play
 				print("  unknown command " + w[0]);
 				return false;
 		}
-		PrintMoved();
+		if (Engine.Loads == loaded) PrintMoved();
 		return ok;
 	}
 
@@ -217,10 +218,10 @@ public class Play
 		if (shown.Count > 0) print("  shown: " + string.Join(", ", shown));
 		if (hidden.Count > 0) print("  hidden: " + string.Join(", ", hidden));
 		last = now;
-		if (!all) before = now;
 	}
 
-	// What is shown at the command's end in another place, turn or size than at its start.
+	// What is shown at the command's end in another place, turn or size than at its start (not
+	// printed after a load).
 	void PrintMoved()
 	{
 		List<string> moved = new List<string>();
