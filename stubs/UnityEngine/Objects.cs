@@ -83,9 +83,7 @@ namespace UnityEngine
 				MethodInfo m = Engine.FindMethod(mb.GetType(), methodName, value);
 				if (m == null) continue;
 				received = true;
-				object result = null;
-				Engine.Guard(() => result = m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { value }));
-				if (result is IEnumerator routine) mb.StartCoroutine(routine);
+				Engine.Invoke(mb, m, value);
 			}
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
