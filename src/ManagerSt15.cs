@@ -366,8 +366,8 @@ public class ManagerSt15 : MonoBehaviour {
     }
 
     /// <summary>
-    /// aTime grows by half the frame time, so the fade lasts about 2×sec seconds. Alpha is
-    /// sec-aTime; for example, sec=1 goes from 1 to 0 over about 2 s. cb runs once, after the loop.
+    /// aTime grows by half the frame time, so the fade lasts about 2×sec seconds. Alpha goes
+    /// from 1 to 0 over that time. cb runs once, after the loop.
     /// </summary>
     public IEnumerator GoAlpha0(tk2dSprite sprite, float sec, System.Action cb)
     {
@@ -377,7 +377,7 @@ public class ManagerSt15 : MonoBehaviour {
         {
             aTime += Time.deltaTime / 2;
 
-            sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, sec - aTime);
+            sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1f - aTime / sec);
             yield return 0;
         }
         if (cb != null) cb();

@@ -132,6 +132,6 @@ public class ManagerSt7: MonoBehaviour {
 	/// <summary>
 	/// Because of deltaTime/2 the fade lasts about 2*sec. cb may be null.
 	/// </summary>
-	public IEnumerator GoAlpha0(tk2dSprite sprite,float sec, Action cb){float aTime = 0f;while(aTime<sec){aTime+=Time.deltaTime/2;sprite.color=new Color(sprite.color.r,sprite.color.g,sprite.color.b,sec-aTime);yield return 0;}if(cb!=null)cb();yield return 0;}
+	public IEnumerator GoAlpha0(tk2dSprite sprite,float sec, Action cb){float aTime = 0f;while(aTime<sec){aTime+=Time.deltaTime/2;sprite.color=new Color(sprite.color.r,sprite.color.g,sprite.color.b,1f-aTime/sec);yield return 0;}if(cb!=null)cb();yield return 0;}
 	public IEnumerator GoAlpha255(tk2dSprite sprite,float sec,Action cb){float aTime = 0f;while(aTime<sec){aTime+=Time.deltaTime/2;sprite.color=new Color(sprite.color.r,sprite.color.g,sprite.color.b,aTime/sec);yield return 0;}if(cb!=null)cb();yield return 0;}
 };
