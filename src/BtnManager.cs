@@ -943,11 +943,12 @@ public class BtnManager : MonoBehaviour {
 	{
 		AudioController.Play("btn_メニュー_閉じる");
 	
-		Btn[0].gameObject.SetActive(true);
-		Btn[1].gameObject.SetActive(true);
+		// An open close-up keeps its arrows hidden and gets its own banner back.
+		bool RoomView = UpScreenNameString == string.Empty && ItemUpScreenNameString == string.Empty;
+		Btn[0].gameObject.SetActive(RoomView);
+		Btn[1].gameObject.SetActive(RoomView);
 		AM.AdHideBigBanner();
-		AM.AdShowBanner();
-		AM.AdShowBanner2();
+		if(RoomView){ AM.AdShowBanner(); }else{ AM.AdShowBanner2(); }
 		AM.AdShowIcon();
 		Menu.SetActive(false);
 		MenuStage.SetActive(false);

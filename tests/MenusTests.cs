@@ -284,4 +284,17 @@ public class MenusTests
 		Assert.Equal(taps == "pop1_btn_1", Hint.Visible);
 		if (taps == "btn_hrp_close") Assert.Contains("BigBanner", Ad.Shown);
 	}
+
+	// Closing the menu brings back the banner shown before it opened: the room's, or a close-up's,
+	// whose arrows stay hidden.
+	[Theory]
+	[InlineData("", "Banner", "Banner2", true)]
+	[InlineData("tap BtnLeft\ntap BagSSClose", "Banner2", "Banner", false)]
+	public void MenuCloseKeepsTheViewsBanner(string view, string shown, string hidden, bool arrows)
+	{
+		new Play("st1", 1, NewFile()).Run(view + "\ntap BtnMenu\ntap btn_close");
+		Assert.Contains(shown, Ad.Shown);
+		Assert.DoesNotContain(hidden, Ad.Shown);
+		Assert.Equal(arrows, Play.Shown(Helpers.Obj("BtnRight")));
+	}
 }
