@@ -52,6 +52,10 @@ public class AdWebViewMenu : MonoBehaviour {
 				string HitObjName = hit.transform.name;
 				if(HitObjName == "pop1_btn_1"){ 
 					SetVisibilityOn();
+					// The hint is shown: the popup goes back off-screen, as on its other closes.
+					hint_review_pop_base.transform.position = new Vector3(hint_review_pop_BasePos.x, hint_review_pop_BasePos.y, hint_review_pop_BasePos.z);
+					hint_review_pop_1.SetActive(false);
+					hint_review_pop_view_flg = false;
 				}
 				if(HitObjName == "pop1_btn_2"){
 					hint_review_pop_1.SetActive(false);

@@ -261,7 +261,7 @@ public class MenusTests
 
 	// The hint's review popup chain (ads on, no review answered yet): each branch's end.
 	[Theory]
-	[InlineData("pop1_btn_1", "", true, true)]
+	[InlineData("pop1_btn_1", "", true, false)]
 	[InlineData("pop1_btn_2\ntap pop2_btn_1", "ReviewOK", false, false)]
 	[InlineData("pop1_btn_2\ntap pop2_btn_3\ntap pop3_btn_2", "ReviewOK", false, false)]
 	[InlineData("pop1_btn_2\ntap pop2_btn_3\ntap pop3_btn_1", "NoReviw", false, false)]
@@ -282,7 +282,8 @@ public class MenusTests
 		Assert.Equal(pop1Shown, Play.Shown(Helpers.Obj("pop1")));
 		Assert.Equal(answer == "ReviewOK", Engine.OpenedUrls.Contains(ReviewUrl));
 		Assert.Equal(taps == "pop1_btn_1", Hint.Visible);
-		if (taps == "btn_hrp_close") Assert.Contains("BigBanner", Ad.Shown);
+		if (taps == "pop1_btn_1") play.Run("tap HintCloseBtn");
+		if (taps == "btn_hrp_close" || taps == "pop1_btn_1") Assert.Contains("BigBanner", Ad.Shown);
 	}
 
 	// Closing the menu brings back the banner shown before it opened: the room's, or a close-up's,
