@@ -26,11 +26,10 @@ public class UiToolBarManager : MonoBehaviour {
                 Vector3 Footposition=Camera.main.ScreenToWorldPoint(new Vector3(Screen.width*0.5f,0,0));  
                 FooterBannerBase.transform.position=new Vector3(Footposition.x,Footposition.y,FooterBannerBase.transform.position.z);      
                 Vector3 FootHeight=Camera.main.ScreenToWorldPoint(new Vector3(Screen.width*0.5f,FooterBannerBase.GetComponent<tk2dSprite>().GetUntrimmedBounds().size.y*PlayerPrefs.GetFloat("WebDpiRatio"),0));   
-                // The offset is the banner's rendered height in world units plus toolpos. A height
-                // of 1.2 with toolpos 3 gives 4.2.
-                BottomToolBarAnchor.pixelOffset.y=FooterBannerBase.renderer.bounds.max.y-FooterBannerBase.renderer.bounds.min.y+ToolbarPosition;  
+                // The offset is the banner's rendered height in screen pixels plus toolpos.
+                BottomToolBarAnchor.pixelOffset.y=Camera.main.WorldToScreenPoint(FooterBannerBase.renderer.bounds.max).y-Camera.main.WorldToScreenPoint(FooterBannerBase.renderer.bounds.min).y+ToolbarPosition;  
                 // Uses the same banner height, with cursorpos added for the cursor bar.
-                BottomCursorBarAnchor.pixelOffset.y=FooterBannerBase.renderer.bounds.max.y-FooterBannerBase.renderer.bounds.min.y+CursorPosition;  
+                BottomCursorBarAnchor.pixelOffset.y=Camera.main.WorldToScreenPoint(FooterBannerBase.renderer.bounds.max).y-Camera.main.WorldToScreenPoint(FooterBannerBase.renderer.bounds.min).y+CursorPosition;  
                 // Screen point (width/2, height) is the top centre, where the top toolbar goes.
                 Vector3 position=Camera.main.ScreenToWorldPoint(new Vector3(Screen.width*0.5f,Screen.height,0));   
                 TopToolBar.transform.position=new Vector3(position.x,position.y,TopToolBar.transform.position.z);        
