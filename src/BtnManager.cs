@@ -379,9 +379,9 @@ public class BtnManager : MonoBehaviour {
 		{
 			aTime += Time.deltaTime / 2;
 			
-			// Alpha is sec minus elapsed time, so it runs from 1 to 0 only when sec is 1. Time
-			// advances at half rate, so the fade lasts 2 × sec seconds.
-			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, (sec - aTime));
+			// Alpha runs from 1 to 0 for any sec. Time advances at half rate, so the fade lasts
+			// 2 × sec seconds.
+			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1f - aTime / sec);
 			
 			yield return 0;
 		}

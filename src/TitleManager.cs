@@ -103,10 +103,10 @@ public class TitleManager : MonoBehaviour {
 	public IEnumerator GoAlpha0(tk2dSprite sprite, float sec, Action cb) {
 		var aTime = 0f; 
 		while (aTime < sec) {
-			// Halving deltaTime makes the fade take twice sec in real time. Alpha is sec minus
-			// elapsed time, so it reaches 0 only when sec is 1.
+			// Halving deltaTime makes the fade take twice sec in real time. Alpha falls from 1
+			// to 0.
 			aTime += Time.deltaTime / 2f;
-			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, sec - aTime);
+			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1f - aTime / sec);
 			yield return 0;
 		}
 		if (cb != null) {
