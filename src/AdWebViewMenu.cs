@@ -105,7 +105,7 @@ public class AdWebViewMenu : MonoBehaviour {
 		// BasePos is the hidden position restored by SetVisibilityOff; BtnPos is the screen's
 		// top-right corner in world space, used to move this object and to set the web view's top
 		// margin.
-		BasePos = Camera.main.ScreenToWorldPoint(new Vector3(this.transform.position.x, this.transform.position.y, 0.0f));
+		BasePos = this.transform.position;
 		BtnPos  = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0.0f));
 		// Started by name so StopCoroutine("HintView") could end it; the restart after a pause
 		// uses the same name.
@@ -207,7 +207,7 @@ public class AdWebViewMenu : MonoBehaviour {
 		// review=ReviewOK. The AnswerView check means this happens only once, because HintView
 		// then sets it to "OK".
 		if(!Pause && webViewObjectMenu != null && PlayerPrefs.GetString("AnswerView") !="OK" && PlayerPrefs.GetString("AnswerReview") == "ReviewOK"){
-			Destroy(webViewObjectMenu);
+			Destroy(webViewObjectMenu.gameObject);
 			StartCoroutine("HintView", StageNum);
 		}
 	}
