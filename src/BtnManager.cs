@@ -379,9 +379,9 @@ public class BtnManager : MonoBehaviour {
 		{
 			aTime += Time.deltaTime / 2;
 			
-			// Alpha is sec minus elapsed time, so it runs from 1 to 0 only when sec is 1. Time
-			// advances at half rate, so the fade lasts 2 × sec seconds.
-			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, (sec - aTime));
+			// Alpha runs from 1 to 0 for any sec. Time advances at half rate, so the fade lasts
+			// 2 × sec seconds.
+			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1f - aTime / sec);
 			
 			yield return 0;
 		}
@@ -943,11 +943,12 @@ public class BtnManager : MonoBehaviour {
 	{
 		AudioController.Play("btn_メニュー_閉じる");
 	
-		Btn[0].gameObject.SetActive(true);
-		Btn[1].gameObject.SetActive(true);
+		// An open close-up keeps its arrows hidden and gets its own banner back.
+		bool RoomView = UpScreenNameString == string.Empty && ItemUpScreenNameString == string.Empty;
+		Btn[0].gameObject.SetActive(RoomView);
+		Btn[1].gameObject.SetActive(RoomView);
 		AM.AdHideBigBanner();
-		AM.AdShowBanner();
-		AM.AdShowBanner2();
+		if(RoomView){ AM.AdShowBanner(); }else{ AM.AdShowBanner2(); }
 		AM.AdShowIcon();
 		Menu.SetActive(false);
 		MenuStage.SetActive(false);
