@@ -112,8 +112,8 @@ public class ManagerSt16 : MonoBehaviour {
         }
 
         // Tapping the unsolved bag starts the five-light playback. The keypad stays disabled until
-        // that playback ends.
-        if (GimmicName == "BagSSClose" && !NumOkFlg)
+        // that playback ends. A tap while the lights play, or once five are pressed, starts none.
+        if (GimmicName == "BagSSClose" && !NumOkFlg && NumberLightCnt == 0 && BtnCnt < 5)
         {
             CM.CharaUpOn("Trouble");
             Serifu.text = "なんだにゃんこれ・・・。\n" + "ちょっとだけ分からないにゃん。";

@@ -122,13 +122,15 @@ public class Stages16To20Tests
 		Helpers.InOrder(lines, new[] { 5, 1, 9, 4, 2 }.Select(n => "sprite LightBtn" + n + ": st16_light_btn_2").ToArray());
 	}
 
-	// Backing out of the pad, after two presses or during the lights, starts it afresh.
+	// Backing out of the pad, after two presses or during the lights, starts it afresh; tapping
+	// the bag again during the lights does not play them twice.
 	[Theory]
-	[InlineData("wait 3\ntap LightBtn5\ntap LightBtn1")]
+	[InlineData("wait 3\ntap LightBtn5\ntap LightBtn1\ntap UpscreenCloseBtn")]
+	[InlineData("wait 0.5\ntap UpscreenCloseBtn")]
 	[InlineData("wait 0.5")]
-	public void BackingOutOfThePadLeavesItClean(string before)
+	public void BackingOutOrTappingTheBagAgainLeavesThePadClean(string before)
 	{
-		new Play("st16").Run("tap BtnLeft\ntap BagSSClose\n" + before + "\ntap UpscreenCloseBtn\ntap BagSSClose\nwait 3\n" + Lights);
+		new Play("st16").Run("tap BtnLeft\ntap BagSSClose\n" + before + "\ntap BagSSClose\nwait 3\n" + Lights);
 		Assert.NotNull(Helpers.Obj("BagSSOpen"));
 	}
 
