@@ -101,6 +101,8 @@ public class ManagerSt19 : MonoBehaviour {
 							// Resets for the next attempt; the start button is re-shown through
 							// "GameResult".
 							Timer = 300;
+							// Halts the repeating EnemyMove, as the clear does; GameStart begins it again.
+							StopAllCoroutines();
 					}else if(Timer <= 100){
 
 							int GetNo = 0;

@@ -152,11 +152,16 @@ public class Stages16To20Tests
 	}
 
 	[Fact]
-	public void TheTimerRunningOutShowsTheGameOverAndTheStartAgain()
+	public void TheTimerRunningOutStopsTheEnemiesAndShowsTheStartAgain()
 	{
 		Play play = new Play("st19").Run(Game + "\nwait 5");
 		Assert.Equal("st19_game_over", Helpers.SpriteOf("GameResult"));
-		play.Run("tap GameResult");
+		// The enemies stand still until the next start moves them again.
+		Vector3 at = Helpers.Obj("Enemy1").transform.position;
+		play.Run("wait 2\ntap GameResult");
+		Assert.Equal(at, Helpers.Obj("Enemy1").transform.position);
 		Assert.True(Helpers.Obj("GameStart").activeSelf);
+		play.Run("tap GameStart\nwait 1");
+		Assert.NotEqual(at, Helpers.Obj("Enemy1").transform.position);
 	}
 }
