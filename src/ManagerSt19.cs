@@ -165,7 +165,7 @@ public class ManagerSt19 : MonoBehaviour {
 					//ゲームスタート
 
 					StartCoroutine(EnemyMove());
-					AudioController.Play("st19ゲーム_クリア");
+					AudioController.Play("st19_ゲーム中BGM_ループ");
 					TimerFlg = true;
 					GameStartObj.SetActive(false);
             }
