@@ -30,9 +30,9 @@ public class ManagerSt20 : MonoBehaviour {
 	public GameObject TenkeySSObj;
 	public tk2dSprite TenkeyOpenSprite;
 	/// <summary>
-	/// Holds the current digits. Only three slots are compared for the code.
+	/// Holds the four dials' digits. Only the first three are compared for the code.
 	/// </summary>
-	private int[] TenkeyNum = new int[3];
+	private int[] TenkeyNum = new int[4];
 
 
 	void Start() {

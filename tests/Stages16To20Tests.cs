@@ -164,4 +164,12 @@ public class Stages16To20Tests
 		play.Run("tap GameStart\nwait 1");
 		Assert.NotEqual(at, Helpers.Obj("Enemy1").transform.position);
 	}
+
+	[Fact]
+	public void TheFourthDialTurnsAndTheFirstThreeStillOpenTheDoor()
+	{
+		new Play("st20").Run("tap BtnRight\ntap TenkeySS\ntap TenkeyNum4\n" + Taps("TenkeyNum1", 7) + "tap TenkeyNum2");
+		Assert.Equal("st7-11-20_f_1", Helpers.SpriteOf("TenkeyNum4"));
+		Assert.NotNull(Helpers.Obj("DoorOpen"));
+	}
 }
