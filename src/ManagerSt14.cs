@@ -151,7 +151,7 @@ public class ManagerSt14 : MonoBehaviour
 	
 	/// <summary>
 	/// TenkeySS hides the close button and shows BtnTap and the next-line marker, so that dialogue
-	/// can be advanced but not dismissed.
+	/// is advanced before it can be dismissed.
 	/// </summary>
 	private void GimmicAction (string GimmicName)
 	{
@@ -461,7 +461,7 @@ public class ManagerSt14 : MonoBehaviour
 	
 	/// <summary>
 	/// Only the step-only dialogue has a second line. Its first advance shows that line, restores
-	/// the close button and ends the sequence.
+	/// the close button and ends the sequence. The sensor's advance only restores the close button.
 	/// </summary>
 	public void SerifuChange ()
 	{
@@ -474,6 +474,10 @@ public class ManagerSt14 : MonoBehaviour
 				BtnTap.SetActive (false);
 				Serifu.text = "嫌にゃん！\nグラグラしてるにゃん！！\nうえーん";
 			}
+		} else {
+			CM.SerifuNextObj.gameObject.SetActive (false);
+			UpScreenCloseBtn.SetActive (true);
+			BtnTap.SetActive (false);
 		}
 		
 	}

@@ -75,4 +75,11 @@ public class Stages11To15Tests
 		play.Run("tap UpscreenCloseBtn");
 		Assert.Null(GameObject.Find("DoorOpen"));
 	}
+
+	[Fact]
+	public void ThePawSensorsLineAdvancesToTheCloseButton()
+	{
+		new Play("st14").Run("tap BtnRight\ntap TenkeySS\ntap BtnTap\ntap UpscreenCloseBtn");
+		Assert.True(Helpers.Obj("BtnLeft").activeSelf);
+	}
 }

@@ -29,6 +29,9 @@ public partial class Stages
 		m.StepObj.SetActive(false);
 		m.CushionObj.SetActive(false);
 		m.KeyHoleObj = s.Spot(3, "KeyHole", "st14_keyhole");
+		// The paw sensor, whose close-up holds only the cat's line.
+		s.Spot(3, "TenkeySS", "st14_tenkey");
+		s.CloseUp("TenkeySS", "st14_tenkey_ss");
 
 		// Jinan, his sulking pose in the same place, his jump and the cover that stops taps meanwhile.
 		m.JinanBaseObj = Stage.Find("JinanBase");
