@@ -205,7 +205,7 @@ public class ManagerSt13 : MonoBehaviour
 	{
 		
 		// Random.Range with int arguments excludes the upper bound.
-		JinanTalkNum = Random.Range (1, 3);
+		JinanTalkNum = Random.Range (1, 4);
 		BM.UpScreen ("SerifuUp");
 		
 		

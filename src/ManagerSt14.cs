@@ -372,7 +372,7 @@ public class ManagerSt14 : MonoBehaviour
 	private void JinaRandomTalk ()
 	{
 		
-		JinanTalkNum = Random.Range (1, 3);
+		JinanTalkNum = Random.Range (1, 4);
 		BM.UpScreen ("SerifuUp");
 		
 		
