@@ -412,7 +412,7 @@ public class ManagerSt19 : MonoBehaviour {
 	        while(aTime < sec)
 	        {
 	            aTime += Time.deltaTime/2.0f;
-	            sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, sec-aTime);
+	            sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1f-aTime/sec);
 	            yield return 0;
 	        }
 	        if(cb != null) cb();
