@@ -112,8 +112,8 @@ public class ManagerSt16 : MonoBehaviour {
         }
 
         // Tapping the unsolved bag starts the five-light playback. The keypad stays disabled until
-        // that playback ends.
-        if (GimmicName == "BagSSClose" && !NumOkFlg)
+        // that playback ends. A tap while the lights play, or once five are pressed, starts none.
+        if (GimmicName == "BagSSClose" && !NumOkFlg && NumberLightCnt == 0 && BtnCnt < 5)
         {
             CM.CharaUpOn("Trouble");
             Serifu.text = "なんだにゃんこれ・・・。\n" + "ちょっとだけ分からないにゃん。";
@@ -339,7 +339,7 @@ public class ManagerSt16 : MonoBehaviour {
         {
             aTime += Time.deltaTime / 2;
 
-            sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, sec - aTime);
+            sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1f - aTime / sec);
             yield return 0;
         }
         if (cb != null) cb();

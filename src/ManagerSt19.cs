@@ -101,6 +101,8 @@ public class ManagerSt19 : MonoBehaviour {
 							// Resets for the next attempt; the start button is re-shown through
 							// "GameResult".
 							Timer = 300;
+							// Halts the repeating EnemyMove, as the clear does; GameStart begins it again.
+							StopAllCoroutines();
 					}else if(Timer <= 100){
 
 							int GetNo = 0;
@@ -163,7 +165,7 @@ public class ManagerSt19 : MonoBehaviour {
 					//ゲームスタート
 
 					StartCoroutine(EnemyMove());
-					AudioController.Play("st19ゲーム_クリア");
+					AudioController.Play("st19_ゲーム中BGM_ループ");
 					TimerFlg = true;
 					GameStartObj.SetActive(false);
             }
@@ -410,7 +412,7 @@ public class ManagerSt19 : MonoBehaviour {
 	        while(aTime < sec)
 	        {
 	            aTime += Time.deltaTime/2.0f;
-	            sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, sec-aTime);
+	            sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1f-aTime/sec);
 	            yield return 0;
 	        }
 	        if(cb != null) cb();

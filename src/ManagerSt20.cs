@@ -30,9 +30,9 @@ public class ManagerSt20 : MonoBehaviour {
 	public GameObject TenkeySSObj;
 	public tk2dSprite TenkeyOpenSprite;
 	/// <summary>
-	/// Holds the current digits. Only three slots are compared for the code.
+	/// Holds the four dials' digits. Only the first three are compared for the code.
 	/// </summary>
-	private int[] TenkeyNum = new int[3];
+	private int[] TenkeyNum = new int[4];
 
 
 	void Start() {
@@ -156,7 +156,7 @@ public class ManagerSt20 : MonoBehaviour {
 		float aTime = 0;
 		while(aTime < sec) {
 			aTime += Time.deltaTime / 2;
-			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, sec - aTime);
+			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1f - aTime / sec);
 			yield return 0;
 		}
 		if(cb != null) {

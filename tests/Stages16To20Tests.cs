@@ -122,13 +122,15 @@ public class Stages16To20Tests
 		Helpers.InOrder(lines, new[] { 5, 1, 9, 4, 2 }.Select(n => "sprite LightBtn" + n + ": st16_light_btn_2").ToArray());
 	}
 
-	// Backing out of the pad, after two presses or during the lights, starts it afresh.
+	// Backing out of the pad, after two presses or during the lights, starts it afresh; tapping
+	// the bag again during the lights does not play them twice.
 	[Theory]
-	[InlineData("wait 3\ntap LightBtn5\ntap LightBtn1")]
+	[InlineData("wait 3\ntap LightBtn5\ntap LightBtn1\ntap UpscreenCloseBtn")]
+	[InlineData("wait 0.5\ntap UpscreenCloseBtn")]
 	[InlineData("wait 0.5")]
-	public void BackingOutOfThePadLeavesItClean(string before)
+	public void BackingOutOrTappingTheBagAgainLeavesThePadClean(string before)
 	{
-		new Play("st16").Run("tap BtnLeft\ntap BagSSClose\n" + before + "\ntap UpscreenCloseBtn\ntap BagSSClose\nwait 3\n" + Lights);
+		new Play("st16").Run("tap BtnLeft\ntap BagSSClose\n" + before + "\ntap BagSSClose\nwait 3\n" + Lights);
 		Assert.NotNull(Helpers.Obj("BagSSOpen"));
 	}
 
@@ -150,11 +152,24 @@ public class Stages16To20Tests
 	}
 
 	[Fact]
-	public void TheTimerRunningOutShowsTheGameOverAndTheStartAgain()
+	public void TheTimerRunningOutStopsTheEnemiesAndShowsTheStartAgain()
 	{
 		Play play = new Play("st19").Run(Game + "\nwait 5");
 		Assert.Equal("st19_game_over", Helpers.SpriteOf("GameResult"));
-		play.Run("tap GameResult");
+		// The enemies stand still until the next start moves them again.
+		Vector3 at = Helpers.Obj("Enemy1").transform.position;
+		play.Run("wait 2\ntap GameResult");
+		Assert.Equal(at, Helpers.Obj("Enemy1").transform.position);
 		Assert.True(Helpers.Obj("GameStart").activeSelf);
+		play.Run("tap GameStart\nwait 1");
+		Assert.NotEqual(at, Helpers.Obj("Enemy1").transform.position);
+	}
+
+	[Fact]
+	public void TheFourthDialTurnsAndTheFirstThreeStillOpenTheDoor()
+	{
+		new Play("st20").Run("tap BtnRight\ntap TenkeySS\ntap TenkeyNum4\n" + Taps("TenkeyNum1", 7) + "tap TenkeyNum2");
+		Assert.Equal("st7-11-20_f_1", Helpers.SpriteOf("TenkeyNum4"));
+		Assert.NotNull(Helpers.Obj("DoorOpen"));
 	}
 }
