@@ -150,8 +150,7 @@ public class ManagerSt27: MonoBehaviour {
             DoorOpenAction();
         }
         //メダル
-        if(GimmicName == "Item1") {
-            // Both Item1 branches in this method run on the same tap, in this order.
+        if(GimmicName == "Medal") {
             BM.BackBtnOnMouseDown("BagSSOpen");
             BM.ItemUpScreen("st1_manjyu_front");
         }

@@ -124,7 +124,7 @@ public class ManagerSt28 : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Names are matched one by one with no else, so one name can fire several branches.
+	/// Names are matched one by one with no else.
 	/// </summary>
 	void GimmicAction ( string GimmicName ) {
 
@@ -136,8 +136,7 @@ public class ManagerSt28 : MonoBehaviour {
 			DoorOpenAction ();
 		}
 
-		// Item1 matches here and again below, so one tap runs both blocks.
-		if (GimmicName == "Item1") {
+		if (GimmicName == "Medal") {
 			BM.BackBtnOnMouseDown("BagSSOpen");
 			BM.ItemUpScreen("st1_manjyu_front");
 		}

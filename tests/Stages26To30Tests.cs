@@ -43,6 +43,7 @@ public class Stages26To30Tests
 		tap BagCloseUp
 		tap Item1
 		tap ItemUpscreenCloseBtn
+		tap UpscreenCloseBtn
 		tap BtnLeft
 		tap UseItem1
 		tap ToasterDoor
@@ -120,7 +121,7 @@ public class Stages26To30Tests
 	[Fact]
 	public void Stage28TheRawChickenGivenToTheCatIsRefused()
 	{
-		new Play("st28").Run("tap BtnLeft\ntap BagSSOpen\ntap BagCloseUp\ntap Item1\ntap ItemUpscreenCloseBtn\ntap BtnRight\ntap UseItem1\ntap JinanBase");
+		new Play("st28").Run("tap BtnLeft\ntap BagSSOpen\ntap BagCloseUp\ntap Item1\ntap ItemUpscreenCloseBtn\ntap UpscreenCloseBtn\ntap BtnRight\ntap UseItem1\ntap JinanBase");
 		Assert.Equal("このままはムリにゃん！！\nお腹いたくなるにゃん！", Helpers.Obj("Serifu").GetComponent<UILabel>().text);
 		Assert.True(Play.Shown(Helpers.Obj("SerifuJinanSuprise")));
 	}
@@ -141,6 +142,23 @@ public class Stages26To30Tests
 		Play play = new Play("st30").Run(Win30).Cleared(30);
 		play.Run("tap btn_next");
 		Assert.Equal("Ending", Application.loadedLevelName);
+	}
+
+	// Taking the item opens its own close-up alone; from the bag, closing it goes back to the bag.
+	[Theory]
+	[InlineData("st27", "tap BtnLeft\n" + Swipes27, "st8_memo_ss", "Shelf")]
+	[InlineData("st28", "tap BtnLeft\ntap BagSSOpen\ntap BagCloseUp", "st28_chicken_1", "Item2")]
+	public void TakingTheItemShowsOnlyItsCloseUp(string scene, string start, string closeUp, string after)
+	{
+		var (play, lines) = Helpers.Start(scene);
+		play.Run(start);
+		lines.Clear();
+		play.Run("tap Item1");
+		Assert.Single(lines, "  sound アップ画面");
+		Assert.DoesNotContain("  sound タップ・閉じるbtn", lines);
+		Assert.True(Play.Shown(Helpers.Obj(closeUp)));
+		play.Run("tap ItemUpscreenCloseBtn");
+		Assert.True(Play.Shown(Helpers.Obj(after)));
 	}
 
 	// A wrong answer (order, code, pattern, pose) gives nothing; the right one after it still does.
