@@ -320,14 +320,13 @@ public class ManagerSt24 : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Alpha is written as sec - aTime, so it only runs 1 to 0 when sec is 1. Time is halved, so
-	/// the fade takes about twice sec seconds.
+	/// Alpha runs from 1 to 0. Time is halved, so the fade takes about twice sec seconds.
 	/// </summary>
 	public IEnumerator GoAlpha0 (tk2dSprite sprite, float sec,System.Action cb) {
 		float aTime = 0f;
 		while(aTime < sec){
 			aTime += Time.deltaTime / 2;
-			sprite.color = new UnityEngine.Color(sprite.color.r, sprite.color.g, sprite.color.b, sec - aTime);
+			sprite.color = new UnityEngine.Color(sprite.color.r, sprite.color.g, sprite.color.b, 1f - aTime / sec);
 			yield return 0;
 		}
 		if( cb != null) cb();

@@ -292,11 +292,11 @@ public class ManagerSt27: MonoBehaviour {
     }
     //フェード
     public IEnumerator GoAlpha0(tk2dSprite sprite,float sec,System.Action cb) {
-        // The fade lasts twice sec, and alpha goes from sec down to about 0.
+        // The fade lasts twice sec, and alpha goes from 1 down to about 0.
         float color = 0f;
         while (color < sec) {
             color += Time.deltaTime / 2;
-            sprite.color = new Color(sprite.color.r,sprite.color.g,sprite.color.b,sec - color);
+            sprite.color = new Color(sprite.color.r,sprite.color.g,sprite.color.b,1f - color / sec);
 
             yield return 0;
         }

@@ -415,7 +415,7 @@ public class ManagerSt30 : MonoBehaviour
 		float aTime = 0;
 		while (aTime < sec) {
 			aTime += Time.deltaTime/2;
-			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, sec - aTime);
+			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1f - aTime / sec);
 			yield return 0;
 		}
 		
