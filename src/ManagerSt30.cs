@@ -200,7 +200,6 @@ public class ManagerSt30 : MonoBehaviour
 
 			yield return new WaitForSeconds(1);
 
-			BombSprite.renderer.enabled=false;
 			HoleObj.SetActive(true);
 			
 			DoorAnime.Play();
@@ -209,10 +208,11 @@ public class ManagerSt30 : MonoBehaviour
 			// explosion.
 			DoorObj.transform.name = "GakuDoor";
 
-			// This fades the bomb sprite over about 4 seconds, because the fade halves deltaTime.
-			// The empty callback only satisfies the parameter.
+			// This fades the bomb sprite over about 4 seconds, because the fade halves deltaTime,
+			// then hides it.
 			StartCoroutine(GoAlpha0(BombSprite, 2f, ()=>
 			               {
+				BombSprite.renderer.enabled=false;
 			})
 			               );
 		}
