@@ -69,6 +69,7 @@ public class ManagerSt23 : MonoBehaviour {
 
 	/***** DoorObj Action *****/
 	private void DoorOpenAction() {
+		AudioController.Play("部屋４_ドアあける");
 		// The collider is disabled before the tween so the door cannot slide twice. It moves 165
 		// units right in 1 second and then enables the clear object.
 		DoorObj.collider.enabled = false;
@@ -81,8 +82,6 @@ public class ManagerSt23 : MonoBehaviour {
 
 	/***** Jina RandomTalk *****/
 	private void JinaRandomTalk() {
-		// The door sound plays on every talk, and DoorOpenAction here plays none.
-		AudioController.Play("部屋４_ドアあける");
 		JinanTalkNum = UnityEngine.Random.Range(1, 4);
 		BM.UpScreen("SerifuUp");
 		if(JinanTalkNum == 1) {

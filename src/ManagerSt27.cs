@@ -60,12 +60,12 @@ public class ManagerSt27: MonoBehaviour {
         {
             if(Input.GetTouch(0).phase == TouchPhase.Began) //タッチ開始時の位置
             {
+                // A touch that begins off the arrow has no start (NaN), so its end moves nothing.
+                TouchPos = float.NaN;
                 Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
                 RaycastHit hit;
                 if(Physics.Raycast(ray,out hit,Mathf.Infinity)) {
                     if(hit.transform.name == "Arrow") {
-                        // The start x is kept only when the touch begins on the arrow. A swipe
-                        // that starts elsewhere reuses the previous start value.
                         TouchPos = Input.GetTouch(0).position.x;
                     }
                 }

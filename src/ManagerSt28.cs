@@ -237,7 +237,7 @@ public class ManagerSt28 : MonoBehaviour {
 		if (BoneKeyUseFlg == true || BoneKeyUpFlg == true) {
 			AudioController.Play("キーオープン");
 			BoneKeyUseFlg = false;
-			BoneKeyUseFlg = false;
+			BoneKeyUpFlg = false;
 			IM.UseItemViewDisable ("st28_bone");
 			KeyHoleObj.collider.enabled = false;
 			BM.UpScreen ("SerifuUp");
