@@ -60,12 +60,12 @@ public class ManagerSt27: MonoBehaviour {
         {
             if(Input.GetTouch(0).phase == TouchPhase.Began) //タッチ開始時の位置
             {
+                // A touch that begins off the arrow has no start (NaN), so its end moves nothing.
+                TouchPos = float.NaN;
                 Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
                 RaycastHit hit;
                 if(Physics.Raycast(ray,out hit,Mathf.Infinity)) {
                     if(hit.transform.name == "Arrow") {
-                        // The start x is kept only when the touch begins on the arrow. A swipe
-                        // that starts elsewhere reuses the previous start value.
                         TouchPos = Input.GetTouch(0).position.x;
                     }
                 }
@@ -150,8 +150,7 @@ public class ManagerSt27: MonoBehaviour {
             DoorOpenAction();
         }
         //メダル
-        if(GimmicName == "Item1") {
-            // Both Item1 branches in this method run on the same tap, in this order.
+        if(GimmicName == "Medal") {
             BM.BackBtnOnMouseDown("BagSSOpen");
             BM.ItemUpScreen("st1_manjyu_front");
         }
@@ -293,11 +292,11 @@ public class ManagerSt27: MonoBehaviour {
     }
     //フェード
     public IEnumerator GoAlpha0(tk2dSprite sprite,float sec,System.Action cb) {
-        // The fade lasts twice sec, and alpha goes from sec down to about 0.
+        // The fade lasts twice sec, and alpha goes from 1 down to about 0.
         float color = 0f;
         while (color < sec) {
             color += Time.deltaTime / 2;
-            sprite.color = new Color(sprite.color.r,sprite.color.g,sprite.color.b,sec - color);
+            sprite.color = new Color(sprite.color.r,sprite.color.g,sprite.color.b,1f - color / sec);
 
             yield return 0;
         }

@@ -124,7 +124,7 @@ public class ManagerSt28 : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Names are matched one by one with no else, so one name can fire several branches.
+	/// Names are matched one by one with no else.
 	/// </summary>
 	void GimmicAction ( string GimmicName ) {
 
@@ -136,8 +136,7 @@ public class ManagerSt28 : MonoBehaviour {
 			DoorOpenAction ();
 		}
 
-		// Item1 matches here and again below, so one tap runs both blocks.
-		if (GimmicName == "Item1") {
+		if (GimmicName == "Medal") {
 			BM.BackBtnOnMouseDown("BagSSOpen");
 			BM.ItemUpScreen("st1_manjyu_front");
 		}
@@ -238,7 +237,7 @@ public class ManagerSt28 : MonoBehaviour {
 		if (BoneKeyUseFlg == true || BoneKeyUpFlg == true) {
 			AudioController.Play("キーオープン");
 			BoneKeyUseFlg = false;
-			BoneKeyUseFlg = false;
+			BoneKeyUpFlg = false;
 			IM.UseItemViewDisable ("st28_bone");
 			KeyHoleObj.collider.enabled = false;
 			BM.UpScreen ("SerifuUp");
@@ -447,7 +446,7 @@ public class ManagerSt28 : MonoBehaviour {
 		float aTime = 0;
 		while ( aTime < sec ) {
 			aTime += Time.deltaTime / 2;
-			sprite.color =  new Color( sprite.color.r , sprite.color.g , sprite.color.b , sec - aTime );  
+			sprite.color =  new Color( sprite.color.r , sprite.color.g , sprite.color.b , 1f - aTime / sec );  
 			yield return 0;
 		}
 		if ( cb != null ) cb();

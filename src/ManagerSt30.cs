@@ -200,7 +200,6 @@ public class ManagerSt30 : MonoBehaviour
 
 			yield return new WaitForSeconds(1);
 
-			BombSprite.renderer.enabled=false;
 			HoleObj.SetActive(true);
 			
 			DoorAnime.Play();
@@ -209,10 +208,11 @@ public class ManagerSt30 : MonoBehaviour
 			// explosion.
 			DoorObj.transform.name = "GakuDoor";
 
-			// This fades the bomb sprite over about 4 seconds, because the fade halves deltaTime.
-			// The empty callback only satisfies the parameter.
+			// This fades the bomb sprite over about 4 seconds, because the fade halves deltaTime,
+			// then hides it.
 			StartCoroutine(GoAlpha0(BombSprite, 2f, ()=>
 			               {
+				BombSprite.renderer.enabled=false;
 			})
 			               );
 		}
@@ -415,7 +415,7 @@ public class ManagerSt30 : MonoBehaviour
 		float aTime = 0;
 		while (aTime < sec) {
 			aTime += Time.deltaTime/2;
-			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, sec - aTime);
+			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1f - aTime / sec);
 			yield return 0;
 		}
 		
