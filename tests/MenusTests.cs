@@ -1,4 +1,4 @@
-// Issue 7: the jobs outside the stage puzzles (settings, title, menus, sharing, hint, collection,
+// The game outside the stage puzzles (settings, title, menus, sharing, hint, collection,
 // toolbars, small scripts), played through the Player's Play class.
 using System.IO;
 using System.Linq;
@@ -16,7 +16,7 @@ public class MenusTests
 	static int PostsTo(string path) { return GameServer.Posts.Count(p => p.path == path); }
 	static WebViewObject Hint { get { return Engine.Objects.Last(o => o.name == "webViewObjectMenu").GetComponent<WebViewObject>(); } }
 
-	// 1. LoadXml: the title's LoadingXml stores the server's settings, each with its reader's type.
+	// LoadXml: the title's LoadingXml stores the server's settings, each with its reader's type.
 	[Fact]
 	public void TitleLoadsTheSettingsIntoPlayerPrefs()
 	{
@@ -33,7 +33,7 @@ public class MenusTests
 		Assert.Equal("101", PlayerPrefs.GetString("version"));
 	}
 
-	// 2. Title: first-start keys and post, music, the act-ad and the review alert by their draws,
+	// Title: first-start keys and post, music, the act-ad and the review alert by their draws,
 	// the title sprites moving. Collection draws nothing, so its HomeMove starts Title as fresh.
 	[Theory]
 	[InlineData(35, false, true, true)]
@@ -68,7 +68,7 @@ public class MenusTests
 		Assert.Equal(hash, PlayerPrefs.GetInt("myHash"));
 	}
 
-	// 3. UiManager in Title: tweet at once, LINE, review and report, pictures, MoreApp, start.
+	// UiManager in Title: tweet at once, LINE, review and report, pictures, MoreApp, start.
 	[Fact]
 	public void TitleButtons()
 	{
@@ -96,7 +96,7 @@ public class MenusTests
 		Assert.Equal("Opening", Application.loadedLevelName);
 	}
 
-	// 3. UiManager in a stage: the tweet popup, LINE, home; the Ending's review popup.
+	// UiManager in a stage: the tweet popup, LINE, home; the Ending's review popup.
 	[Fact]
 	public void StageMenuTweetPopUpAndEndingReview()
 	{
@@ -122,7 +122,7 @@ public class MenusTests
 		Assert.Equal("Title", Application.loadedLevelName);
 	}
 
-	// 4. Hint without ads: the web view loads the stage's hint with the review status and is shown
+	// Hint without ads: the web view loads the stage's hint with the review status and is shown
 	// and hidden; after a review (ads on), coming back from a pause reloads it once.
 	[Fact]
 	public void HintShowsAndHidesAndReloadsOnceAfterAReview()
@@ -145,7 +145,7 @@ public class MenusTests
 		Assert.Equal(2, PostsTo("/jinan/hint_update.php"));
 	}
 
-	// 5. Collection's medals, detail and paging; StageSelect's paging and loads.
+	// Collection's medals, detail and paging; StageSelect's paging and loads.
 	[Fact]
 	public void CollectionMedalsAndStageSelectPages()
 	{
@@ -175,7 +175,7 @@ public class MenusTests
 		Assert.Equal("Title", Application.loadedLevelName);
 	}
 
-	// 6. The toolbars follow the screen and the toolpos / cursorpos / WebDpiRatio settings.
+	// The toolbars follow the screen and the toolpos / cursorpos / WebDpiRatio settings.
 	[Fact]
 	public void ToolbarsArePlacedFromTheScreenAndSettings()
 	{
@@ -193,7 +193,7 @@ public class MenusTests
 		Assert.Equal(new Vector3(320, 0, 0), Helpers.Obj("FooterBannerBase").transform.position);
 	}
 
-	// 7. TwitterBtn, Test (screenshot), StartBtn and DestroyMyself.
+	// TwitterBtn, Test (screenshot), StartBtn and DestroyMyself.
 	[Fact]
 	public void SmallScripts()
 	{
