@@ -210,7 +210,7 @@ public class BtnManager : MonoBehaviour {
 			// checks below, and UpScreenSerifu runs for every hit.
 			if(Input.GetTouch(0).phase == TouchPhase.Began)
 			{
-        		Ray ray = Camera.main.ScreenPointToRay((Vector3)UnityEngine.Input.GetTouch(0).position);
+        		Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
         		RaycastHit hit;
         		if (Physics.Raycast(ray,out hit,Mathf.Infinity))
 				{
