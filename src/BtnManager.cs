@@ -238,8 +238,8 @@ public class BtnManager : MonoBehaviour {
 					{
 						if(hit.transform.name.Substring(0,4) == "Item")
 						{
-							int stagenumber = int.Parse(hit.transform.name.Substring(4)); 
-							ItemManager.SendMessage("ItemGet",stagenumber);	
+							int ItemNum = int.Parse(hit.transform.name.Substring(4)); 
+							ItemManager.SendMessage("ItemGet",ItemNum);	
 						}
 					}
 
