@@ -11,7 +11,7 @@ public class BtnManager : MonoBehaviour {
 	public GameObject ReviewPopUpObj;						//レビューポップ
 	private int ReviewDispNum;
 	
-	private GameObject[]	StageSet = new GameObject[6];	//ステージオブジェクト
+	private GameObject[]	StageSet = new GameObject[StageStat.Stage.MaxNum];	//ステージオブジェクト
 	private GameObject		Manager;						//マネージャ
 	private GameObject		ItemManager;					//アイテムマネージャ
 	private GameObject		Door;							//ドアオブジェクト
@@ -156,7 +156,7 @@ public class BtnManager : MonoBehaviour {
 		ItemSelectMode = 1;
 		// The shared stage state is reset to room 0 before it is read back, so every scene load
 		// starts in Bg1 on floor 1.
-		StageStat.Stage.SetStageState (0);
+		StageStat.Stage.SetStageState (StageStat.Stage.Bg1);
 		StagetState = StageStat.Stage.GetStageState();
 		for(int i = 0; i < ItemUseFocus.Length; i++)
 		{
@@ -426,13 +426,13 @@ public class BtnManager : MonoBehaviour {
 				
 				// On floor 0 both arrows just toggle between rooms 4 and 5. The return button is
 				// shown only in room 4, because that is where DownMove works.
-				if (StagetState == 4) {
+				if (StagetState == StageStat.Stage.Bg5) {
 					Btn [2].gameObject.SetActive (false);
-					StageStat.Stage.SetStageState (5);
+					StageStat.Stage.SetStageState (StageStat.Stage.Bg6);
 					StageNameSprite.SetSprite ("UI_room_name_6");
-				} else if (StagetState == 5) {
+				} else if (StagetState == StageStat.Stage.Bg6) {
 					Btn [2].gameObject.SetActive (true);
-					StageStat.Stage.SetStageState (4);
+					StageStat.Stage.SetStageState (StageStat.Stage.Bg5);
 					StageNameSprite.SetSprite ("UI_room_name_5");
 				}
 				StagetState = StageStat.Stage.GetStageState ();
@@ -447,17 +447,17 @@ public class BtnManager : MonoBehaviour {
 				
 				// On floor 1 the right arrow cycles 0→3→2→1→0, the reverse of LeftMove. The room
 				// name sprite number is always the room index plus one.
-				if (StagetState == 0) {
-					StageStat.Stage.SetStageState (3);
+				if (StagetState == StageStat.Stage.Bg1) {
+					StageStat.Stage.SetStageState (StageStat.Stage.Bg4);
 					StageNameSprite.SetSprite ("UI_room_name_4");
-				} else if (StagetState == 1) {
-					StageStat.Stage.SetStageState (0);
+				} else if (StagetState == StageStat.Stage.Bg2) {
+					StageStat.Stage.SetStageState (StageStat.Stage.Bg1);
 					StageNameSprite.SetSprite ("UI_room_name_1");
-				} else if (StagetState == 2) {
-					StageStat.Stage.SetStageState (1);
+				} else if (StagetState == StageStat.Stage.Bg3) {
+					StageStat.Stage.SetStageState (StageStat.Stage.Bg2);
 					StageNameSprite.SetSprite ("UI_room_name_2");
-				} else if (StagetState == 3) {
-					StageStat.Stage.SetStageState (2);
+				} else if (StagetState == StageStat.Stage.Bg4) {
+					StageStat.Stage.SetStageState (StageStat.Stage.Bg3);
 					StageNameSprite.SetSprite ("UI_room_name_3");
 				}
 				StagetState = StageStat.Stage.GetStageState ();
@@ -476,13 +476,13 @@ public class BtnManager : MonoBehaviour {
 			{
 				PrevStageState = StageStat.Stage.GetStageState();
 				
-				if (StagetState == 4) {
+				if (StagetState == StageStat.Stage.Bg5) {
 					Btn [2].gameObject.SetActive (false);
-					StageStat.Stage.SetStageState (5);
+					StageStat.Stage.SetStageState (StageStat.Stage.Bg6);
 					StageNameSprite.SetSprite ("UI_room_name_6");
-				} else if (StagetState == 5) {
+				} else if (StagetState == StageStat.Stage.Bg6) {
 					Btn [2].gameObject.SetActive (true);
-					StageStat.Stage.SetStageState (4);
+					StageStat.Stage.SetStageState (StageStat.Stage.Bg5);
 					StageNameSprite.SetSprite ("UI_room_name_5");
 				}
 				StagetState = StageStat.Stage.GetStageState ();
@@ -495,17 +495,17 @@ public class BtnManager : MonoBehaviour {
 			{
 				PrevStageState = StageStat.Stage.GetStageState();
 				
-				if (StagetState == 0) {
-					StageStat.Stage.SetStageState (1);
+				if (StagetState == StageStat.Stage.Bg1) {
+					StageStat.Stage.SetStageState (StageStat.Stage.Bg2);
 					StageNameSprite.SetSprite ("UI_room_name_2");				
-				} else if (StagetState == 1) {
-					StageStat.Stage.SetStageState (2);
+				} else if (StagetState == StageStat.Stage.Bg2) {
+					StageStat.Stage.SetStageState (StageStat.Stage.Bg3);
 					StageNameSprite.SetSprite ("UI_room_name_3");
-				} else if (StagetState == 2) {
-					StageStat.Stage.SetStageState (3);
+				} else if (StagetState == StageStat.Stage.Bg3) {
+					StageStat.Stage.SetStageState (StageStat.Stage.Bg4);
 					StageNameSprite.SetSprite ("UI_room_name_4");
-				} else if (StagetState == 3) {
-					StageStat.Stage.SetStageState (0);
+				} else if (StagetState == StageStat.Stage.Bg4) {
+					StageStat.Stage.SetStageState (StageStat.Stage.Bg1);
 					StageNameSprite.SetSprite ("UI_room_name_1");
 				}
 				StagetState = StageStat.Stage.GetStageState ();
@@ -524,9 +524,9 @@ public class BtnManager : MonoBehaviour {
 			
 			// Going down is only possible from room 4, and it lands in room 2. From any other room
 			// StageMove still runs with the same start and end room.
-			if(StagetState == 4) {
+			if(StagetState == StageStat.Stage.Bg5) {
 				Btn[2].gameObject.SetActive(false);
-				StageStat.Stage.SetStageState (2);
+				StageStat.Stage.SetStageState (StageStat.Stage.Bg3);
 				StageNameSprite.SetSprite("UI_room_name_3");
 				FloorNum = 1;
 			}
@@ -543,9 +543,9 @@ public class BtnManager : MonoBehaviour {
 			PrevStageState = StageStat.Stage.GetStageState();
 			
 			// Room 2 is the only way up, reached through the Bg3_Hole tap, and it lands in room 4.
-			if(StagetState == 2) {
+			if(StagetState == StageStat.Stage.Bg3) {
 				Btn[2].gameObject.SetActive(true);
-				StageStat.Stage.SetStageState (4);
+				StageStat.Stage.SetStageState (StageStat.Stage.Bg5);
 				StageNameSprite.SetSprite("UI_room_name_5");
 				FloorNum = 0;
 			}
@@ -732,7 +732,7 @@ public class BtnManager : MonoBehaviour {
 			BackBtnStr = UpScreenName;
 			Btn[0].gameObject.SetActive(false);
 			Btn[1].gameObject.SetActive(false);
-			if(StagetState == 4) {
+			if(StagetState == StageStat.Stage.Bg5) {
 				Btn[2].gameObject.SetActive(false);
 			}
 			CM.SerifuFrameObj.SetActive(true);
@@ -779,7 +779,7 @@ public class BtnManager : MonoBehaviour {
 			ItemBackBtnStr = UpScreenName;
 			Btn[0].gameObject.SetActive(false);
 			Btn[1].gameObject.SetActive(false);
-			if(StagetState == 4) {
+			if(StagetState == StageStat.Stage.Bg5) {
 				Btn[2].gameObject.SetActive(false);
 			}
 		    CM.SerifuFrameObj.SetActive(true);
@@ -819,7 +819,7 @@ public class BtnManager : MonoBehaviour {
 			ItemBackBtnStr = UpScreenName;
 			Btn[0].gameObject.SetActive(false);
 			Btn[1].gameObject.SetActive(false);
-			if(StagetState == 4) {
+			if(StagetState == StageStat.Stage.Bg5) {
 				Btn[2].gameObject.SetActive(false);
 			}
 			CM.SerifuChange(UpScreenName);
@@ -855,7 +855,7 @@ public class BtnManager : MonoBehaviour {
 		CM.SerifuOff();
 		Btn[0].gameObject.SetActive(true);
 		Btn[1].gameObject.SetActive(true);
-		if(StagetState == 4) {
+		if(StagetState == StageStat.Stage.Bg5) {
 			Btn[2].gameObject.SetActive(true);
 		}
 		UpscreenCloseBtn.SetActive(false);
@@ -883,7 +883,7 @@ public class BtnManager : MonoBehaviour {
 			CM.SerifuOff();
 			Btn[0].gameObject.SetActive(true);
 			Btn[1].gameObject.SetActive(true);
-			if(StagetState == 4) {
+			if(StagetState == StageStat.Stage.Bg5) {
 				Btn[2].gameObject.SetActive(true);
 			}
 			ItemUpscreenCloseBtn.SetActive(false);
