@@ -166,10 +166,10 @@ public class SlidePazzule : MonoBehaviour {
 
 		MovePic[No].transform.localPosition = MovePic[FlgNo].transform.localPosition;
 		MovePic[FlgNo].transform.localPosition = Position2;
-		GameObject GPic = MovePic[No];
+		GameObject PicCopy = MovePic[No];
 
 		MovePic[No] = MovePic[FlgNo];
-		MovePic[FlgNo] =GPic;
+		MovePic[FlgNo] =PicCopy;
 
 		Vector3 GPosition2 = GMovePic[No].transform.localPosition;
 		
