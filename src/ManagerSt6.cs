@@ -112,8 +112,8 @@ public class ManagerSt6: MonoBehaviour {
 		// cannot be changed afterwards.
 		if (TenkeyNum [0] == 8 && TenkeyNum [1] == 1 && TenkeyNum [2] == 5 && TenkeyNum [3] == 7)
 		{
-			for (int js = 0; js < NumSprite.Length; js++) {
-				NumSprite [js].collider.enabled = false;
+			for (int i = 0; i < NumSprite.Length; i++) {
+				NumSprite [i].collider.enabled = false;
 			};
 			AudioController.Play("キーオープン");
 			CM.CharaUpOff("Trouble");

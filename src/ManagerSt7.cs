@@ -89,8 +89,8 @@ public class ManagerSt7: MonoBehaviour {
 		// renamed so it will respond to "DoorOpen".
 		if (TenkeyNum [0] == 8 && TenkeyNum [1] == 1 && TenkeyNum [2] == 6 && TenkeyNum [3] == 3)
 		{
-			for (int js = 0; js < NumSprite.Length; js++) {
-				NumSprite [js].collider.enabled = false;
+			for (int i = 0; i < NumSprite.Length; i++) {
+				NumSprite [i].collider.enabled = false;
 			};
 			AudioController.Play("キーオープン");
 			CM.CharaUpOff("Trouble");

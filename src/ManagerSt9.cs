@@ -135,8 +135,8 @@ public class ManagerSt9: MonoBehaviour {
 		// TenkeyOkFlg switches JinaRandomTalk to random lines.
 		if (TenkeyNum [0] == 6 && TenkeyNum [1] == 0 && TenkeyNum [2] == 9 && TenkeyNum [3] == 2)
 		{
-			for (int js = 0; js < NumSprite.Length; js++) {
-				NumSprite [js].collider.enabled = false;
+			for (int i = 0; i < NumSprite.Length; i++) {
+				NumSprite [i].collider.enabled = false;
 			};
 			AudioController.Play("キーオープン");
 			CM.CharaUpOff("Trouble");
