@@ -136,20 +136,20 @@ public class ManagerSt24 : MonoBehaviour {
 		}
 		if ( GimmicName == "Key1" ) {
 			// The sprite name currently shown on a key is what gets swapped.
-			string num = ColorKeyUpSprite[0].GetCurrentSpriteDef().name;
-			ColorKeyChangeAction(num,0);
+			string ColorKeyName = ColorKeyUpSprite[0].GetCurrentSpriteDef().name;
+			ColorKeyChangeAction(ColorKeyName,0);
 		}
 		if ( GimmicName == "Key2" ) {
-			string num = ColorKeyUpSprite[1].GetCurrentSpriteDef().name;
-			ColorKeyChangeAction(num,1);
+			string ColorKeyName = ColorKeyUpSprite[1].GetCurrentSpriteDef().name;
+			ColorKeyChangeAction(ColorKeyName,1);
 		}
 		if ( GimmicName == "Key3" ) {
-			string num = ColorKeyUpSprite[2].GetCurrentSpriteDef().name;
-			ColorKeyChangeAction(num,2);
+			string ColorKeyName = ColorKeyUpSprite[2].GetCurrentSpriteDef().name;
+			ColorKeyChangeAction(ColorKeyName,2);
 		}
 		if ( GimmicName == "Key4" ) {
-			string num = ColorKeyUpSprite[3].GetCurrentSpriteDef().name;
-			ColorKeyChangeAction(num,3);
+			string ColorKeyName = ColorKeyUpSprite[3].GetCurrentSpriteDef().name;
+			ColorKeyChangeAction(ColorKeyName,3);
 		}
 		if ( GimmicName == "Item2" ) {
 			Item2Obj.SetActive(false);
