@@ -332,10 +332,10 @@ public class ManagerSt26: MonoBehaviour {
     public IEnumerator GoAlpha0(tk2dSprite sprite,float sec,System.Action cb) {
         // The counter grows by half the frame time, so the fade lasts twice sec. For example, 0.05
         // lasts about 0.1 s. Alpha goes from sec down to about 0, not from 1.
-        float color = 0f;
-        while (color < sec) {
-            color += Time.deltaTime / 2;
-            sprite.color = new Color(sprite.color.r,sprite.color.g,sprite.color.b,sec - color);
+        float aTime = 0f;
+        while (aTime < sec) {
+            aTime += Time.deltaTime / 2;
+            sprite.color = new Color(sprite.color.r,sprite.color.g,sprite.color.b,sec - aTime);
 
             yield return 0;
         }
@@ -347,11 +347,11 @@ public class ManagerSt26: MonoBehaviour {
     }
     //フェード
     public IEnumerator GoAlpha255(tk2dSprite sprite,float sec,System.Action cb) {
-        float color = 0;
+        float aTime = 0;
         // This fades in over twice sec, with alpha rising from 0 to at least 1.
-        while (color < sec) {
-            color += Time.deltaTime / 2;
-            sprite.color = new Color(sprite.color.r,sprite.color.g,sprite.color.b,color/sec);
+        while (aTime < sec) {
+            aTime += Time.deltaTime / 2;
+            sprite.color = new Color(sprite.color.r,sprite.color.g,sprite.color.b,aTime/sec);
 
             yield return 0;
         }

@@ -293,10 +293,10 @@ public class ManagerSt27: MonoBehaviour {
     //フェード
     public IEnumerator GoAlpha0(tk2dSprite sprite,float sec,System.Action cb) {
         // The fade lasts twice sec, and alpha goes from 1 down to about 0.
-        float color = 0f;
-        while (color < sec) {
-            color += Time.deltaTime / 2;
-            sprite.color = new Color(sprite.color.r,sprite.color.g,sprite.color.b,1f - color / sec);
+        float aTime = 0f;
+        while (aTime < sec) {
+            aTime += Time.deltaTime / 2;
+            sprite.color = new Color(sprite.color.r,sprite.color.g,sprite.color.b,1f - aTime / sec);
 
             yield return 0;
         }
@@ -308,10 +308,10 @@ public class ManagerSt27: MonoBehaviour {
     //フェード
     public IEnumerator GoAlpha255(tk2dSprite sprite,float sec,System.Action cb) {
         // The fade lasts twice sec, and alpha rises from 0 to at least 1.
-        float color = 0;
-        while (color < sec) {
-            color += Time.deltaTime / 2;
-            sprite.color = new Color(sprite.color.r,sprite.color.g,sprite.color.b,color/sec);
+        float aTime = 0;
+        while (aTime < sec) {
+            aTime += Time.deltaTime / 2;
+            sprite.color = new Color(sprite.color.r,sprite.color.g,sprite.color.b,aTime/sec);
 
             yield return 0;
         }
