@@ -286,9 +286,9 @@ public class ManagerSt15 : MonoBehaviour {
 
     void JinaRandomTalk()
     {
-        // The ball is used up only when BM.StagetState is 2. Otherwise tapping the cat just gives
+        // The ball is used up only when BM.StagetState is Bg3. Otherwise tapping the cat just gives
         // a random line, even while the ball is selected.
-        if ((BallUseFlg && BM.StagetState == 2) || (BallUpFlg && BM.StagetState == 2))
+        if ((BallUseFlg && BM.StagetState == StageStat.Stage.Bg3) || (BallUpFlg && BM.StagetState == StageStat.Stage.Bg3))
         {
             BallUseFlg = false;
             BallUpFlg = false;

@@ -83,13 +83,13 @@ public class ManagerSt29 : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Tilt gesture, only in stage state 4: each swing past +0.4 then past -0.4 adds two to DirCnt,
+	/// Tilt gesture, only in room 4 (Bg5): each swing past +0.4 then past -0.4 adds two to DirCnt,
 	/// so three full left-right swings reach 6 and show the hidden bug once.
 	/// </summary>
 	void Update () {
 		/* スタンバイ時 */
 		if (MushiFlg == false) {
-			if (BM.StagetState == 4) {
+			if (BM.StagetState == StageStat.Stage.Bg5) {
 				if (Input.acceleration.x > 0.4f) {
 					if (DirFlg == false) {
 						DirCnt++;
