@@ -128,7 +128,7 @@ public class ManagerSt25 : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Same fade as room 24: the alpha math assumes sec is 1, and deltaTime is halved.
+	/// The alpha math assumes sec is 1, and deltaTime is halved.
 	/// </summary>
 	public IEnumerator GoAlpha0 (tk2dSprite sprite, float sec,System.Action cb) {
 		float aTime = 0f;
